@@ -1,0 +1,51 @@
+using UnityEngine;
+using System;
+
+public class GameManager : MonoBehaviour {
+    public static GameManager share = null;
+
+    public TaskProfile currentTask;
+    public LevelProfile currentLevel;
+    public int fromLevel;
+    public int toLevel;
+
+    public ControllerMode playMode = ControllerMode.None;
+    public SingleType singleModeType = SingleType.NONE;
+    public SingleTargetType singleTargetType = SingleTargetType.None;
+    public int sceneID = 1;
+
+    private void Awake() {
+        share = this;
+    }
+
+	// Use this for initialization
+	private void Start () {
+        ResetVideoTimes();
+	}
+
+    /// <summary>
+    /// Resets the daily video counters once the stored next-day date is today or earlier, then
+    /// stores tomorrow's date.
+    /// </summary>
+    private void ResetVideoTimes() {
+        String timeStr = PlayerPrefs.GetString("Video_Tomorrow", String.Empty);
+        DateTime t1 = System.DateTime.Today;
+        if (timeStr != String.Empty) {
+            t1 = Convert.ToDateTime(timeStr);
+        }
+
+        // 获取当前日期
+        DateTime t2 = System.DateTime.Today;
+
+        // 时间差
+        TimeSpan span = t2 - t1;
+
+        int totalSeconds = (int)span.TotalSeconds;
+
+        if (totalSeconds >= 0) {
+            PlayerPrefs.SetInt("CoinVideoTimes", 0);
+            PlayerPrefs.SetInt("CashVideoTimes", 0);
+            PlayerPrefs.SetString("Video_Tomorrow", t2.AddDays(1).ToString());
+        }
+    }
+}
