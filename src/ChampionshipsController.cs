@@ -5,16 +5,6 @@ using DG.Tweening;
 using System.Collections;
 
 /// <summary>
-/// Final scores of one set, recorded per set by ChampionshipsController.OnGameOver.
-/// </summary>
-[System.Serializable]
-public class ScoreSet{
-	public int _playerScore;
-	public int _competitorScore;
-}
-
-
-/// <summary>
 /// Best-of-three mode. Each timed set ends with a cup flying to the winner's slot, and the match
 /// ends when either side reaches two set wins.
 /// </summary>

@@ -1,3 +1,4 @@
+using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -18,6 +19,7 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
 	public Text _payText;
 	public Text _onlineText;
 	public Image _backImage;
+	public Text _descText;
 
 
 	public Sprite[] _titleSprites;
@@ -26,6 +28,7 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
 
 	// index determines content
 	private int _index = 0;
+	private Action<int> _clickListener;
 
 	/// <summary>
 	/// A tap on a card showing its back only flips it to the front. A tap on the front opens the
@@ -44,6 +47,11 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
 
 	void OnClick(GameObject obj)
 	{
+		if (_clickListener != null)
+		{
+			_clickListener(_index);
+			return;
+		}
 		// If the Start lookups failed, the tap does nothing.
 		if (menuMgr == null || matchPage == null)
 		{
@@ -74,6 +82,23 @@ public class ClassicScenePage : MonoBehaviour, IPointerClickHandler
 		_titleImage.SetNativeSize();
 		_frontImage.sprite = _frontSprites[index];
 		_backImage.sprite = _backSprites[index];
+	}
+
+	/// <summary>
+	/// Fills the card: fee and prize on the front, the description on the back.
+	/// </summary>
+	public void InitPage(int index, int fee, int prize, int online, string desc)
+	{
+		InitPage(index);
+		_payText.text = fee.ToString("N0");
+		_moneyCountText.text = prize.ToString("N0");
+		_onlineText.text = online.ToString();
+		_descText.text = desc;
+	}
+
+	public void AddClickListener(Action<int> listener)
+	{
+		_clickListener = listener;
 	}
 
 	public void TurnToBack()

@@ -66,7 +66,7 @@ public class ClassicScenePageManager : MonoBehaviour
 			// Integer Random.Range excludes the upper bound, so the shown count is 100-1999.
 			var online = Random.Range(100, 2000);
 			var desc = GetDesc(i);
-			var script = page.GetComponent<ScenePage>();
+			var script = page.GetComponent<ClassicScenePage>();
 
 			script.InitPage(i, fee, prize, online, desc);
 
@@ -91,7 +91,7 @@ public class ClassicScenePageManager : MonoBehaviour
 			}
 
 			var page = pageList[i];
-			var script = page.GetComponent<ScenePage>();
+			var script = page.GetComponent<ClassicScenePage>();
 			script.TurnToFront();
 		}
 	}

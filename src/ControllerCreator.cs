@@ -1,13 +1,5 @@
 using UnityEngine;
 
-public enum ControllerMode{
-	None,
-	NewGuide,
-	Classic,
-	Tourament,
-	Single,
-	Online
-}
 public class ControllerCreator : MonoBehaviour {
 
 	public GameObject _classicController;

@@ -2,6 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 
+/// <summary>
+/// Final scores of one set, recorded per set by ChampionshipsController.OnGameOver.
+/// </summary>
 [Serializable]
 public class ScoreSet{
 	public int _playerScore;
@@ -148,7 +151,7 @@ public class GamePlayer{
 	/// Competitor shooters face RIGHT and every other type faces LEFT.
 	/// </summary>
 	public void ResetBallPos(ShootPoint pos){
-		if (shootor.SType == ShootType.Competitor) {
+		if (shootor.SType == ShootorType.COMPETITOR) {
 			shootor.ResetPos (pos, PositionDirection.RIGHT);
 		} else {
 			shootor.ResetPos (pos, PositionDirection.LEFT);

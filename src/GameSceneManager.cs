@@ -65,13 +65,23 @@ public class GameSceneManager : MonoBehaviour {
     }
 
 	public void GotoClassicModel() {
+		GotoModel(ControllerMode.Classic);
 	}
 
 	public void GotoSingleModel(){
+		GotoModel(ControllerMode.Single);
 	}
 
 	public void GotoChampionshipsModel(){	
-		
+		GotoModel(ControllerMode.Tourament);
+	}
+
+	/// <summary>
+	/// The game scenes are named S1 to S5 after sceneID.
+	/// </summary>
+	void GotoModel(ControllerMode mode) {
+		GameManager.share.playMode = mode;
+		Loading("S" + GameManager.share.sceneID);
 	}
 
     //設定 Design Content Scale

@@ -11,6 +11,7 @@ public enum MenuType
     CrazyMath,
     Missions,
     ClassicSelect,
+    SinglePalyer
 }
 
 public class MainMenuManager : MonoBehaviour

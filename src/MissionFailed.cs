@@ -69,7 +69,7 @@ public class MissionFailed : MonoBehaviour
 	/// </summary>
 	public void Skip()
 	{
-		var task = TaskManager.share._currentTask;
+		var task = GameManager.share.currentTask;
 		var coin = GlobalData.share.GetUserMoney(MoneyType.Coin);
 		if (coin < task.skipCost)
 		{

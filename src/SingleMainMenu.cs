@@ -14,13 +14,13 @@ public class SingleMainMenu : MonoBehaviour
     void Start()
     {
         var type = GameManager.share.singleModeType;
-        if (type == SingleType.NORMAL)
+        if (type == SingleType.CHALLENGE)
         {
             _targetPanel.SetActive(true);
         }
-        // NORMAL shows both the target and time panels. Any type not listed here gets the ball
+        // CHALLENGE shows both the target and time panels. Any type not listed here gets the ball
         // panel instead. Panels are only ever switched on, so they must start inactive.
-        if (type == SingleType.NORMAL || type == SingleType.TIME_ATTACK || type == SingleType.THREE_POINT)
+        if (type == SingleType.CHALLENGE || type == SingleType.TIME_ATTACK || type == SingleType.THREE_POINT)
         {
             _timePanel.SetActive(true);
         }

@@ -117,6 +117,7 @@ public class TaskPanel : MonoBehaviour {
     {
         this._task = task;
         GameManager.share.currentTask = this._task;
+        GameManager.share.currentLevel = null;
 
         //go the the task and begin to play.
         GameManager.share.singleModeType = this._task.singleType;

@@ -27,7 +27,8 @@ public enum ControllerMode
 	NewGuide,
 	Classic,
 	Tourament,
-	Single
+	Single,
+	Online
 }
 
 public enum SingleTargetType
@@ -148,15 +149,6 @@ public enum GameModel
     NONE,
     TIME,
     COUNT
-}
-
-public enum MenuType
-{
-    Main,
-    Missions,
-    CSMath,
-    ClassicSelect,
-    SinglePalyer
 }
 
 public enum SingleType
