@@ -34,9 +34,9 @@ public class GameSDKManager : MonoBehaviour
 		return !_videoUnavailable;
 	}
 
+	/// <summary>Polled every frame by some screens: nothing to load here.</summary>
 	public void CheckHasVideo()
 	{
-		Log("CheckHasVideo");
 	}
 
 	public void ShowVideo(Action onDone)

@@ -21,7 +21,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Flags))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					list.Add(f);
@@ -79,6 +79,11 @@ namespace UnityEngine
 			{
 				Engine._building--;
 			}
+			foreach (Component[] p in pairs)
+			{
+				MonoBehaviour mb = p[1] as MonoBehaviour;
+				if (mb != null) Engine.RegisterBehaviour(mb);
+			}
 			if (Engine._building == 0)
 			{
 				foreach (GameObject go in Engine._built.ToArray())
@@ -89,19 +94,8 @@ namespace UnityEngine
 						Engine._built.Remove(go);
 					}
 				}
-				foreach (Component[] p in pairs)
-				{
-					MonoBehaviour mb = p[1] as MonoBehaviour;
-					if (mb != null) Engine.ComponentAdded(mb);
-				}
-			}
-			else
-			{
-				foreach (Component[] p in pairs)
-				{
-					MonoBehaviour mb = p[1] as MonoBehaviour;
-					if (mb != null) Engine.ComponentAdded(mb);
-				}
+				// Awake and OnEnable run once the clone is whole.
+				if (copy.Live) Engine.Activate(copy);
 			}
 			if (original is GameObject) return copy;
 			return map[original];

@@ -62,9 +62,14 @@ namespace UnityEngine
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
+			RegisterBehaviour(mb);
+			if (c.gameObject.Live) Wake(mb);
+		}
+
+		internal static void RegisterBehaviour(MonoBehaviour mb)
+		{
 			mb._order = ++_order;
 			_behaviours.Add(mb);
-			if (c.gameObject.Live) Wake(mb);
 		}
 
 		internal static void MarkAsset(GameObject go)
@@ -80,7 +85,11 @@ namespace UnityEngine
 				mb._awoken = true;
 				Call(mb, "Awake");
 			}
-			if (mb._enabled && !mb._destroyed && mb.gameObject.Live) Call(mb, "OnEnable");
+			if (mb._enabled && !mb._enableSent && !mb._destroyed && mb.gameObject.Live)
+			{
+				mb._enableSent = true;
+				Call(mb, "OnEnable");
+			}
 		}
 
 		internal static void Activate(GameObject go)
@@ -104,12 +113,19 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb._destroyed) continue;
 				StopCoroutines(mb, null);
-				if (mb._awoken && mb._enabled) Call(mb, "OnDisable");
+				Disable(mb);
 			}
 			foreach (Transform child in go._transform._children.ToArray())
 			{
 				if (child.gameObject._activeSelf) Deactivate(child.gameObject);
 			}
+		}
+
+		internal static void Disable(MonoBehaviour mb)
+		{
+			if (!mb._enableSent) return;
+			mb._enableSent = false;
+			Call(mb, "OnDisable");
 		}
 
 		/// <summary>
@@ -183,7 +199,7 @@ namespace UnityEngine
 				if (mb != null)
 				{
 					StopCoroutines(mb, null);
-					if (c.gameObject.Live && mb._awoken && mb._enabled) Call(mb, "OnDisable");
+					Disable(mb);
 					if (mb._awoken) Call(mb, "OnDestroy");
 					_behaviours.Remove(mb);
 				}
@@ -491,6 +507,17 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.Objects())
 			{
 				if (go.Live) list.Add(go);
+			}
+			return list;
+		}
+
+		/// <summary>Scene objects, active or not, in creation order (prefab assets left out).</summary>
+		public static IEnumerable<GameObject> AllSceneObjects()
+		{
+			List<GameObject> list = new List<GameObject>();
+			foreach (GameObject go in Engine.Objects())
+			{
+				if (!go._asset && !go._destroyed) list.Add(go);
 			}
 			return list;
 		}

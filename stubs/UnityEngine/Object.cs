@@ -296,7 +296,8 @@ namespace UnityEngine
 				MonoBehaviour mb = this as MonoBehaviour;
 				if (mb != null && _gameObject.Live && mb._awoken)
 				{
-					Engine.Call(mb, value ? "OnEnable" : "OnDisable");
+					if (value) Engine.Activate(_gameObject);
+					else Engine.Disable(mb);
 				}
 			}
 		}
@@ -307,6 +308,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool _awoken;
+		internal bool _enableSent;
 		internal bool _started;
 		internal int _order;
 

@@ -190,9 +190,9 @@ namespace UnityEngine
 				if (value == null || !System.IO.File.Exists(value)) return;
 				foreach (string line in System.IO.File.ReadAllLines(value))
 				{
-					string[] p = line.Split('\t');
+					string[] p = line.Split(new[] { '\t' }, 3);
 					if (p.Length < 3) continue;
-					string text = Encoding.UTF8.GetString(Convert.FromBase64String(p[2]));
+					string text = p[2].Replace("\\t", "\t").Replace("\\n", "\n").Replace("\\\\", "\\");
 					if (p[0] == "i") _values[p[1]] = int.Parse(text);
 					else if (p[0] == "f") _values[p[1]] = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 					else _values[p[1]] = text;
@@ -238,7 +238,7 @@ namespace UnityEngine
 			{
 				string kind = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
 				string text = kv.Value is float ? ((float)kv.Value).ToString(System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
-				sb.Append(kind).Append('\t').Append(kv.Key).Append('\t').Append(Convert.ToBase64String(Encoding.UTF8.GetBytes(text))).Append('\n');
+				sb.Append(kind).Append('\t').Append(kv.Key).Append('\t').Append(text.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n")).Append('\n');
 			}
 			System.IO.File.WriteAllText(_file, sb.ToString());
 		}
