@@ -232,7 +232,8 @@ public static class Scenes
 		Animator championship = Panel("Championship", c);
 		core._championshipsMenu = championship;
 		PanelManager csPanels = Add<PanelManager>("CSPanels", championship.transform);
-		CSPanelManager cs = With<CSPanelManager>(championship);
+		// after its PanelManager, which first opens its blank initial panel
+		CSPanelManager cs = csPanels.gameObject.AddComponent<CSPanelManager>();
 		cs._panelManager = csPanels;
 		cs._searchPanel = Panel("CSSearch", championship.transform);
 		cs._matchPanel = Panel("CSBracket", championship.transform);
@@ -321,6 +322,10 @@ public static class Scenes
 		Box("ring", "ring", new Vector3(0, 1.5f, -0.3f), ring, false);
 		Box("Board", "Board", new Vector3(0, 1.9f, 0.35f), new Vector3(1.8f, 1.05f, 0.05f), false);
 		Box("Floor", "Floor", new Vector3(0, -1.3f, 0), new Vector3(40, 0.2f, 40), false);
+		// the stands behind the hoop, which the aiming ray meets above the floor
+		Box("Stands", "Untagged", new Vector3(0, 5, 12), new Vector3(40, 14, 0.2f), false);
+		Box("Stands", "Untagged", new Vector3(15, 5, 0), new Vector3(0.2f, 14, 40), false);
+		Box("Stands", "Untagged", new Vector3(-15, 5, 0), new Vector3(0.2f, 14, 40), false);
 
 		GameObject canvas = Obj("Canvas");
 		canvas.tag = "Canvas";
