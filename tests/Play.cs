@@ -1,0 +1,74 @@
+// Test helpers: start the game with the host's own builders and drive it as a player does.
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+	/// <summary>A fresh engine, the host's scenes, then LogoScene up to the start screen.</summary>
+	public static void Boot()
+	{
+		EngineHost.Reset();
+		Random.InitState(11);
+		Scenes.Register();
+		EngineHost.LoadScene("LogoScene");
+		Wait(3.5f);
+	}
+
+	/// <summary>A returning player in the menu.</summary>
+	public static void Menu()
+	{
+		Boot();
+		PlayerPrefs.SetInt("New_Guide", 0);
+		Tap("Start", "PlayBtnCallback");
+		Wait(0.1f);
+	}
+
+	/// <summary>Starts a single mode as the menus do, then waits out loading and the countdown.</summary>
+	public static SingleModelController Single(SingleType type, LevelProfile level = null, TaskProfile task = null)
+	{
+		Menu();
+		GameManager.share.currentLevel = level;
+		GameManager.share.currentTask = task;
+		GameManager.share.singleModeType = type;
+		GameManager.share.sceneID = Mathf.Clamp((int)type, 1, 5);
+		GameSceneManager.share.GotoSingleModel();
+		Wait(6);
+		return (SingleModelController)GameController.share;
+	}
+
+	public static void Wait(float seconds) { EngineHost.RunSeconds(seconds); }
+
+	public static void Tap(string name, string method = null, string arg = null) { Host.Tap(name, method, arg); }
+
+	/// <summary>A straight upward swipe of 20 % of the screen height, then the ball's flight.</summary>
+	public static void Shoot()
+	{
+		Host.Drag(320, 200, 320, 392);
+		Wait(3);
+	}
+
+	/// <summary>A swipe far to the right, then the fall to the floor.</summary>
+	public static void Miss()
+	{
+		Host.Drag(320, 200, 620, 392);
+		Wait(4);
+	}
+
+	public static string Text(string name) { return Get<UnityEngine.UI.Text>(name).text; }
+
+	public static T Get<T>(string name) { return Host.Find(name, true).GetComponent<T>(); }
+
+	public static bool Active(string name)
+	{
+		GameObject go = Host.Find(name, true);
+		return go != null && go.activeInHierarchy;
+	}
+
+	public static int Coins { get { return GlobalData.share.GetUserMoney(MoneyType.Coin); } }
+
+	public static int Cash { get { return GlobalData.share.GetUserMoney(MoneyType.Cash); } }
+
+	public static void NoErrors() { Assert.Empty(EngineHost.Errors); }
+}
