@@ -26,9 +26,10 @@ static class Play
 	}
 
 	/// <summary>Starts a single mode as the menus do, then waits out loading and the countdown.</summary>
-	public static SingleModelController Single(SingleType type, LevelProfile level = null, TaskProfile task = null)
+	public static SingleModelController Single(SingleType type, LevelProfile level = null, TaskProfile task = null, System.Action prepare = null)
 	{
 		Menu();
+		if (prepare != null) prepare();
 		GameManager.share.currentLevel = level;
 		GameManager.share.currentTask = task;
 		GameManager.share.singleModeType = type;
