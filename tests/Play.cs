@@ -7,9 +7,10 @@ using Xunit;
 static class Play
 {
 	/// <summary>A fresh engine, the host's scenes, then LogoScene up to the start screen.</summary>
-	public static void Boot()
+	public static void Boot(System.Action prepare = null)
 	{
 		EngineHost.Reset();
+		if (prepare != null) prepare();
 		Random.InitState(11);
 		Scenes.Register();
 		EngineHost.LoadScene("LogoScene");
@@ -65,6 +66,13 @@ static class Play
 	{
 		GameObject go = Host.Find(name, true);
 		return go != null && go.activeInHierarchy;
+	}
+
+	public static int Count(string name)
+	{
+		int n = 0;
+		foreach (GameObject go in EngineHost.SceneObjects()) if (go.name == name) n++;
+		return n;
 	}
 
 	public static int Coins { get { return GlobalData.share.GetUserMoney(MoneyType.Coin); } }
