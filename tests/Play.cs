@@ -10,6 +10,12 @@ static class Play
 	public static void Boot(System.Action prepare = null)
 	{
 		EngineHost.Reset();
+		// the data lists live as long as the process: a new run starts without them
+		Level.all.Clear();
+		Task.all.Clear();
+		Ball.all.Clear();
+		Purchase.all.Clear();
+		Energy.all.Clear();
 		if (prepare != null) prepare();
 		Random.InitState(11);
 		Scenes.Register();

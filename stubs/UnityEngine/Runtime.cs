@@ -55,6 +55,7 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool _allow = true;
+		internal bool _activating;
 		internal float _progress;
 		internal bool _done;
 
@@ -347,6 +348,11 @@ namespace UnityEngine.SceneManagement
 			if (_async != null)
 			{
 				if (_async._progress < 0.9f) _async._progress = Math.Min(0.9f, _async._progress + 0.3f);
+				else if (_async._allow && !_async._activating)
+				{
+					// activation takes a frame, as the engine's does
+					_async._activating = true;
+				}
 				else if (_async._allow && _pending == null)
 				{
 					AsyncOperation op = _async;
