@@ -186,7 +186,7 @@ public class ShootCore : MonoBehaviour
 
 	public void mouseBegin(Vector3 pos)
 	{
-		this.beginPos = this._curPos;
+		this.beginPos = pos;
 	}
 
 	public void mouseEnd()
