@@ -15,7 +15,20 @@ public class MatchTests
 	[Fact]
 	public void AClassicCourtTakesItsFeeAndTheMatchAgainstTheComputerEndsOnTheOverPanel()
 	{
-		StartClassic(100);
+		Play.Menu();
+		GlobalData.share.AddUserMoney(MoneyType.Coin, 100);
+		Play.Tap("MenuManager", "OpenPanel", "ClassicSelect");
+		Transform pages = Host.Find("PageView").transform;
+		Host.Drag(500, 500, 400, 500);
+		Play.Wait(0.4f);
+		Assert.Equal(-640f, pages.localPosition.x);
+		Host.Drag(300, 500, 500, 500);
+		Play.Wait(0.4f);
+		Assert.Equal(0f, pages.localPosition.x);
+		Host.Drag(500, 500, 460, 500);
+		Play.Wait(0.4f);
+		Assert.Equal(0f, pages.localPosition.x);
+		Play.Tap("ClassicPage(Clone)");
 		Assert.Equal("50", Play.Text("Classic_Match/_feeText"));
 		Assert.Equal("100", Play.Text("Classic_Match/_prizeText"));
 		Play.Wait(3.1f);

@@ -75,7 +75,8 @@ public class ShootingTests
 		int[] weights = { 20, 20, 20, 30, 10 };
 		HoopBonusType[] types = { HoopBonusType.SCORE, HoopBonusType.SCORE, HoopBonusType.SCORE, HoopBonusType.BALL, HoopBonusType.TIME };
 		int[] values = { 2, 4, 6, 1, 5 };
-		for (int seed = 0; seed < 12; seed++)
+		// enough seeds that the rolls land on every edge of the slots
+		for (int seed = 0; seed < 600; seed++)
 		{
 			Random.InitState(seed);
 			int r = Random.Range(1, 101);

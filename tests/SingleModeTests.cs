@@ -44,11 +44,20 @@ public class SingleModeTests
 	public void FreeThrowReturnsToItsFixedPointWhileArcadeMoves()
 	{
 		SingleModelController c = Play.Single(SingleType.FREE_THROW);
+		ShootBase.EventOnGoal(GoalType.CLEAR, c._player.shootor);
+		Play.Wait(1.5f);
+		Assert.Equal(0f, c._player.shootor.transform.localEulerAngles.y, 2);
+		Assert.True(Vector3.Distance(new Vector3(0, 0, -4), c._player.shootor._currentBall.transform.position) < 0.01f);
 		Fail(c, 1);
 		Play.Wait(1.5f);
 		Assert.Equal(0f, c._player.shootor.transform.localEulerAngles.y, 2);
 		Assert.True(Vector3.Distance(new Vector3(0, 0, -4), c._player.shootor._currentBall.transform.position) < 0.01f);
 		Assert.Equal("4", Play.Text("BallPanel/Balls"));
+
+		c = Play.Single(SingleType.ARCADE);
+		float angle = c._player.shootor.transform.localEulerAngles.y;
+		Fail(c, 1);
+		Assert.NotEqual(angle, c._player.shootor.transform.localEulerAngles.y);
 	}
 
 	[Fact]
