@@ -13,7 +13,14 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			if (!Host.Run(line)) break;
+			try
+			{
+				if (!Host.Run(line)) break;
+			}
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("bad command: " + line);
+			}
 		}
 		PlayerPrefs.Save();
 	}

@@ -84,7 +84,7 @@ public class ShopTests
 		PlayerPrefs.SetString("Energy_CDEnd", DateTime.Now.AddSeconds(400).ToString());
 		Play.Wait(0.1f);
 		Assert.Equal(8, energy.EnergyCount);
-		Assert.Equal("06:39", energy.GetTimeStr().Substring(0, 3) + "39");
+		Assert.Matches("^06:(39|40)$", energy.GetTimeStr());
 		PlayerPrefs.SetString("Energy_CDEnd", DateTime.Now.AddSeconds(-5).ToString());
 		Play.Wait(0.1f);
 		Assert.Equal(10, energy.EnergyCount);
