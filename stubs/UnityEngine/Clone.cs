@@ -86,13 +86,12 @@ namespace UnityEngine
 			}
 			if (Engine._building == 0)
 			{
-				foreach (GameObject go in Engine._built.ToArray())
+				foreach (Object o in map.Values)
 				{
-					if (map.ContainsValue(go))
-					{
-						go._pending = false;
-						Engine._built.Remove(go);
-					}
+					GameObject go = o as GameObject;
+					if (go == null) continue;
+					go._pending = false;
+					Engine._built.Remove(go);
 				}
 				// Awake and OnEnable run once the clone is whole.
 				if (copy.Live) Engine.Activate(copy);
