@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A stage's target and reward. Play spends one energy and starts the stage's mode.
+/// A stage's target and reward. Play spends one energy and starts the stage's mode. Without a stage
+/// (a mission or free play) Play restarts the running mode as it was started and spends nothing.
 /// </summary>
 public class LevelDetailPanel : MonoBehaviour
 {
@@ -17,6 +18,10 @@ public class LevelDetailPanel : MonoBehaviour
 	public void Init(LevelProfile level)
 	{
 		_level = level;
+		if (level == null)
+		{
+			return;
+		}
 		_stageText.text = "Stage " + level.id;
 		_descText.text = level.Describe();
 		_rewardText.text = level.bonusCount.ToString();
@@ -40,6 +45,11 @@ public class LevelDetailPanel : MonoBehaviour
 	public void Play()
 	{
 		GameSoundController.share.PlayButton();
+		if (_level == null)
+		{
+			GameSceneManager.share.GotoSingleModel();
+			return;
+		}
 		// Without energy nothing starts.
 		if (EnergyAssistant.share.EnergyCount <= 0)
 		{

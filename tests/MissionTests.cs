@@ -73,4 +73,31 @@ public class MissionTests
 		Assert.True(Play.Active("Canvas/Missions"));
 		Play.NoErrors();
 	}
+
+	[Fact]
+	public void RetryAfterAFailedMissionPlaysItsModeAgainWithTheMissionStillSet()
+	{
+		Play.Menu();
+		Play.Tap("MenuManager", "OpenPanel", "Missions");
+		Play.Tap("TaskItem(Clone)", "GoTask");
+		Play.Wait(6);
+		SingleModelController c = (SingleModelController)GameController.share;
+		for (int i = 0; i < 5; i++) ShootBase.EventOnFail(c._player.shootor);
+		Play.Wait(1.1f);
+		Play.Tap("Arcade", "GameOver");
+		Assert.True(Play.Active("MissionFailed"));
+		int energy = EnergyAssistant.share.EnergyCount;
+
+		Play.Tap("MissionFailed", "Retry");
+		Play.Tap("LevelDetail(Clone)", "Play");
+		Play.Wait(6);
+		Assert.Equal("S1", EngineHost.ActiveScene);
+		Assert.Same(Task.all[1], GameManager.share.currentTask);
+		Assert.Equal(energy, EnergyAssistant.share.EnergyCount);
+		Play.Shoot();
+		Play.Shoot();
+		Assert.True(Play.Active("MissionSucceed"));
+		Assert.True(Task.all[1].Finished);
+		Play.NoErrors();
+	}
 }
