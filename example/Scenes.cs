@@ -219,6 +219,9 @@ public static class Scenes
 		tasks._confirmDialog = confirmPrefab;
 		tasks._textDialog = textPrefab;
 
+		// single player: each mode in free play
+		With<SinglePlayerPanel>(Panel("SinglePlayer", c));
+
 		// classic courts
 		Animator classic = Panel("ClassicSelect", c);
 		core._classicSelectMenu = classic;

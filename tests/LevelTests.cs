@@ -110,7 +110,8 @@ public class LevelTests
 		}));
 		Assert.Equal(10, Play.Coins);
 		Assert.Equal(3, GlobalData.share.GetCurrentJourneyLevel());
-		Assert.Equal(10, Energy);
+		// the stage's energy is spent and not refunded
+		Assert.Equal(9, Energy);
 		Assert.Equal("+10", Play.Text("MissionSucceed/_rewardText"));
 	}
 

@@ -32,16 +32,31 @@ static class Play
 		Wait(0.1f);
 	}
 
-	/// <summary>Starts a single mode as the menus do, then waits out loading and the countdown.</summary>
+	/// <summary>
+	/// Starts a single mode as the menus do: a stage through its detail panel (one energy), a mission
+	/// through the missions panel, free play through the single-player panel; then waits out loading
+	/// and the countdown.
+	/// </summary>
 	public static SingleModelController Single(SingleType type, LevelProfile level = null, TaskProfile task = null, System.Action prepare = null)
 	{
 		Menu();
 		if (prepare != null) prepare();
-		GameManager.share.currentLevel = level;
-		GameManager.share.currentTask = task;
-		GameManager.share.singleModeType = type;
-		GameManager.share.sceneID = Mathf.Clamp((int)type, 1, 5);
-		GameSceneManager.share.GotoSingleModel();
+		if (level != null)
+		{
+			LevelDetailPanel detail = Object.Instantiate(JourneyPanel.share._detailPanelPrefab).GetComponent<LevelDetailPanel>();
+			detail.Init(level);
+			detail.Play();
+		}
+		else if (task != null)
+		{
+			Tap("MenuManager", "OpenPanel", "Missions");
+			Get<TaskPanel>("Missions").GoTask(task);
+		}
+		else
+		{
+			Tap("MenuManager", "OpenPanel", "SinglePlayer");
+			Tap("SinglePlayer", "PlayMode", ((int)type).ToString());
+		}
 		Wait(6);
 		return (SingleModelController)GameController.share;
 	}

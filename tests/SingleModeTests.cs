@@ -9,18 +9,27 @@ public class SingleModeTests
 	}
 
 	[Fact]
-	public void ArcadeEndsWhenTheBallsRunOutPaysItsRewardAndKeepsTheRecord()
+	public void ArcadeInFreePlayEndsWhenTheBallsRunOutPaysItsRewardAndKeepsTheRecord()
 	{
-		SingleModelController c = Play.Single(SingleType.ARCADE);
+		// a mission and a stage left from before are cleared
+		SingleModelController c = Play.Single(SingleType.ARCADE, null, null, () =>
+		{
+			GameManager.share.currentTask = Task.all[1];
+			GameManager.share.currentLevel = Level.all[1];
+		});
+		Assert.Equal("S1", EngineHost.ActiveScene);
+		Assert.Null(GameManager.share.currentTask);
+		Assert.Null(GameManager.share.currentLevel);
+		Play.Shoot();
 		Play.Shoot();
 		Fail(c, 5);
 		Play.Wait(1.1f);
 		Assert.True(Play.Active("ArcadeExtra"));
 		Play.Tap("Arcade", "GameOver");
 		Assert.True(Play.Active("GameOver"));
-		// score 3 / 2 + 2 per clean goal
-		Assert.Equal(3, Play.Coins);
-		Assert.Equal(3, GlobalData.share.GetSingleRecord(SingleType.ARCADE));
+		// score 6 / 2 + 2 per clean goal
+		Assert.Equal(7, Play.Coins);
+		Assert.Equal(6, GlobalData.share.GetSingleRecord(SingleType.ARCADE));
 		Play.NoErrors();
 	}
 
