@@ -195,6 +195,11 @@ public static class Scenes
 		journey._pagePrefab = LevelPagePrefab();
 		journey._detailPanelPrefab = LevelDetailPrefab();
 		Animator rewardCenter = Panel("RewardCenter", c);
+		RewardCenterPanel rewardPanel = With<RewardCenterPanel>(rewardCenter);
+		rewardPanel._coinReward = 100;
+		rewardPanel._cashReward = 2;
+		rewardPanel._coinCDText = Label("CoinCDText", rewardCenter.transform);
+		rewardPanel._cashCDText = Label("CashCDText", rewardCenter.transform);
 		LevelScene levelScene = Add<LevelScene>("LevelScene", main.transform);
 		levelScene.panelMgr = menu;
 		levelScene.rewardCenter = rewardCenter;

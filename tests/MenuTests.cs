@@ -17,8 +17,6 @@ public class MenuTests
 		GameSDKManager.share._videoUnavailable = false;
 		RewardCore.share.CoinVideoTimes = 3;
 		RewardCore.share.CashVideoTimes = 3;
-		Play.Wait(0.1f);
-		Assert.False(Play.Active("Reward/RewardEntry"));
 		GameSceneManager.share.GotoMainMenuScene();
 		Play.Wait(0.1f);
 		Assert.False(Play.Active("Canvas/RewardCenter"));
@@ -37,6 +35,42 @@ public class MenuTests
 			PlayerPrefs.SetString("Video_Tomorrow", DateTime.Today.AddDays(1).ToString());
 		});
 		Assert.Equal(3, PlayerPrefs.GetInt("CoinVideoTimes"));
+	}
+
+	[Fact]
+	public void AVideoRewardPaysOnceACooldownUntilTodaysCountsAreReached()
+	{
+		Play.Menu();
+		GameSDKManager.share._videoUnavailable = true;
+		Play.Tap("RewardCenter", "CoinVideo");
+		Assert.Equal(0, Play.Coins);
+		GameSDKManager.share._videoUnavailable = false;
+
+		Play.Tap("RewardCenter", "CoinVideo");
+		Assert.Equal(100, Play.Coins);
+		Assert.Equal(1, PlayerPrefs.GetInt("CoinVideoTimes"));
+		Assert.Equal("04:59", Play.Text("RewardCenter/CoinCDText"));
+		Play.Tap("RewardCenter", "CoinVideo");
+		Assert.Equal(100, Play.Coins);
+		Play.Tap("RewardCenter", "CashVideo");
+		Assert.Equal(2, Play.Cash);
+
+		for (int i = 0; i < 2; i++)
+		{
+			Play.Wait(300);
+			Assert.Equal("", Play.Text("RewardCenter/CoinCDText"));
+			Assert.True(Play.Active("Reward/RewardEntry"));
+			Play.Tap("RewardCenter", "CoinVideo");
+			Play.Tap("RewardCenter", "CashVideo");
+		}
+		Assert.Equal(300, Play.Coins);
+		Assert.Equal(6, Play.Cash);
+		Assert.False(Play.Active("Reward/RewardEntry"));
+		// today's counts are reached: past the cooldown nothing more is paid
+		Play.Wait(300);
+		Play.Tap("RewardCenter", "CoinVideo");
+		Assert.Equal(300, Play.Coins);
+		Play.NoErrors();
 	}
 
 	[Fact]
