@@ -110,14 +110,16 @@ public static class Host
 
 	/// <summary>
 	/// With a method: calls it on the object or its first component that has it, as a UI button
-	/// does, then runs one frame. Without: a pointer click on its click handlers.
+	/// does, then runs one frame; an inactive object is taken when no active one matches, as a
+	/// button's inspector reference reaches it. Without: a pointer click on its click handlers.
 	/// </summary>
 	public static void Tap(string name, string method = null, string arg = null)
 	{
 		GameObject go = Find(name);
+		if (go == null && method != null) go = Find(name, true);
 		if (go == null)
 		{
-			Console.WriteLine("tap: no active object " + name);
+			Console.WriteLine((method == null ? "tap: no active object " : "tap: no object ") + name);
 			return;
 		}
 		if (method == null)

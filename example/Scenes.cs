@@ -320,6 +320,8 @@ public static class Scenes
 
 		HoopCore hoop = Obj("Hoop").AddComponent<HoopCore>();
 		hoop._playerTargetPos = Obj("PlayerPos", hoop.transform).transform;
+		// the matches' bonus: the three score tiers (single modes set their own)
+		hoop._probs = new[] { 33, 33, 34, 0, 0 };
 		Add<NetCore>("Net", null);
 		Box("trigger1", "Untagged", new Vector3(0, 1.55f, 0), new Vector3(0.3f, 0.1f, 0.3f), true);
 		Box("trigger2", "Untagged", new Vector3(0, 1.35f, 0), new Vector3(0.3f, 0.1f, 0.3f), true);

@@ -210,6 +210,7 @@ public class NewGuideController : GameController {
         }
 
         if (_step == 6){
+            _guideText.gameObject.SetActive(true);
             _guideText.text = string.Empty;
             _guideText.DOText("Perfect! Let’s try other game mode!", 1f).SetAutoKill();
 

@@ -66,13 +66,18 @@ public class PanelManager : MonoBehaviour
 
 	/// <summary>
 	/// Sub panels are tracked apart from the main panel, and only one is open at a time. A sub
-	/// panel whose object is already active is ignored.
+	/// panel whose object is already active is ignored; the recorded one that has hidden itself
+	/// opens again.
 	/// </summary>
 	public void OpenSubPanel(Animator anim)
 	{
-		if (anim == null || anim == m_SubOpen || anim.gameObject.activeSelf)
+		if (anim == null || anim.gameObject.activeSelf)
 		{
 			return;
+		}
+		if (anim == m_SubOpen)
+		{
+			m_SubOpen = null;
 		}
 		anim.gameObject.SetActive(true);
 		anim.transform.SetAsLastSibling();

@@ -12,6 +12,16 @@ public class MatchTests
 		return null;
 	}
 
+	/// <summary>A classic match started from the menu, its computer holding its shots.</summary>
+	static ClassicModelController MatchWithAnIdleComputer()
+	{
+		StartClassic(100);
+		Play.Wait(5.2f);
+		ClassicModelController c = (ClassicModelController)GameController.share;
+		((ShootAI)c._competitor.shootor)._shootDelayTime = 1000;
+		return c;
+	}
+
 	[Fact]
 	public void AClassicCourtTakesItsFeeAndTheMatchAgainstTheComputerEndsOnTheOverPanel()
 	{
@@ -53,10 +63,7 @@ public class MatchTests
 	[Fact]
 	public void ATieGoesToTenSecondsOfOvertimeAndTheWinnerTakesThePrize()
 	{
-		StartClassic(100);
-		Play.Wait(5.2f);
-		ClassicModelController c = (ClassicModelController)GameController.share;
-		((ShootAI)c._competitor.shootor)._shootDelayTime = 1000;
+		ClassicModelController c = MatchWithAnIdleComputer();
 		Play.Wait(32.8f);
 		Assert.Equal("10", Play.Text("MatchHUD/Time"));
 		ShootBase.EventOnGoal(GoalType.CLEAR, c._player.shootor);
@@ -69,10 +76,29 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void AMatchHoopBonusIsAScoreTierThatTheNextBoardGoalTakes()
+	{
+		ClassicModelController c = MatchWithAnIdleComputer();
+		for (int i = 0; i < 20 && !HoopCore.share.IsBonusShow; i++) ShootBase.EventShoot(c._player.shootor);
+		Assert.Equal(HoopBonusType.SCORE, HoopCore.share.BonusType);
+		int bonus = HoopCore.share.BonusValue;
+		Assert.Contains(bonus, new[] { 2, 4, 6 });
+		ShootBase.EventOnGoal(GoalType.HOOP, c._player.shootor);
+		Assert.Equal(2 + bonus, c._player.Score);
+		Assert.False(HoopCore.share.IsBonusShow);
+		Play.NoErrors();
+	}
+
+	[Fact]
 	public void TooFewCoinsForTheCourtOpenTheGoldShop()
 	{
 		StartClassic(10);
 		Assert.False(Play.Active("Classic_Match"));
+		Assert.True(Play.Active("Shop/Panel_Gold"));
+		// the shop hides itself on Return, and the next tap opens it again
+		Play.Tap("Shop", "Return");
+		Assert.False(Play.Active("Shop"));
+		Play.Tap("ClassicPage(Clone)");
 		Assert.True(Play.Active("Shop/Panel_Gold"));
 	}
 

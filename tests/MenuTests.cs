@@ -125,7 +125,7 @@ public class MenuTests
 	public void RatingIsRememberedAndFriendsAreRankedHighestFirst()
 	{
 		Play.Menu();
-		Host.Find("RateDialog", true).SetActive(true);
+		Play.Tap("RateDialog", "SetActive", "true");
 		Play.Tap("RateDialog", "RateBtnCallback");
 		Assert.True(GlobalData.share.IsRate);
 		Play.Tap("RateDialog", "CloseBtnCallback");
@@ -135,7 +135,7 @@ public class MenuTests
 		{
 			GameSDKManager.share._friendsScores.Add(new FacebookUserInfo { name = "F" + score, score = score, imageSource = "http://example/" + score });
 		}
-		Host.Find("FacebookDialog", true).SetActive(true);
+		Play.Tap("FacebookDialog", "SetActive", "true");
 		Play.Tap("FacebookDialog", "RankBtnCallback");
 		Assert.False(Play.Active("FacebookDialog"));
 		List<string> rows = new List<string>();

@@ -27,6 +27,8 @@ public class TutorialTests
 		for (int i = 0; i < 3; i++) Play.Shoot();
 
 		Assert.True(Play.Active("RewardDialog"));
+		Assert.True(Play.Active("GuideText"));
+		Assert.StartsWith("Perfect!", Play.Text("GuideText"));
 		Assert.Equal(200, Play.Coins);
 		Assert.Equal(5, Play.Cash);
 		Assert.Equal(0, PlayerPrefs.GetInt("New_Guide", 1));
