@@ -48,7 +48,7 @@ public class LevelTests
 	/// <summary>Plays the goals (G clean, N ring, H board, F miss) and says how the level ended.</summary>
 	internal static string Run(LevelProfile level, string shots, Action prepare = null)
 	{
-		SingleModelController c = Play.Single(level.singleType, level, null, prepare);
+		SingleModelController c = Play.Single(level.singleType, level, 0, prepare);
 		foreach (char s in shots)
 		{
 			ShootBase.EventShoot(c._player.shootor);

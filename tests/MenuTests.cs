@@ -76,7 +76,11 @@ public class MenuTests
 	[Fact]
 	public void PauseStopsShootingUntilResumedQuitLeavesAndTheMissionDisplayHoldsTheGame()
 	{
-		SingleModelController c = Play.Single(SingleType.ARCADE, Level.all[1]);
+		Play.Menu();
+		Play.Tap("Level1", "OnClick");
+		Play.Tap("LevelDetail(Clone)", "Play");
+		Play.Wait(6);
+		SingleModelController c = (SingleModelController)GameController.share;
 		Play.Tap("SingleMenuManager", "OpenSubPanel", "PauseMenu");
 		Assert.True(c.IsPause);
 		Play.Shoot();

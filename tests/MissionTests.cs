@@ -53,7 +53,7 @@ public class MissionTests
 	[Fact]
 	public void AFailedMissionCanBeSkippedForCoinsAndPaysItsBonus()
 	{
-		SingleModelController c = Play.Single(SingleType.THREE_POINT, null, Task.all[6]);
+		SingleModelController c = Play.Single(SingleType.THREE_POINT, null, 6);
 		for (int i = 0; i < 3; i++)
 		{
 			ShootBase.EventShoot(c._player.shootor);
@@ -77,11 +77,7 @@ public class MissionTests
 	[Fact]
 	public void RetryAfterAFailedMissionPlaysItsModeAgainWithTheMissionStillSet()
 	{
-		Play.Menu();
-		Play.Tap("MenuManager", "OpenPanel", "Missions");
-		Play.Tap("TaskItem(Clone)", "GoTask");
-		Play.Wait(6);
-		SingleModelController c = (SingleModelController)GameController.share;
+		SingleModelController c = Play.Single(SingleType.ARCADE, null, 1);
 		for (int i = 0; i < 5; i++) ShootBase.EventOnFail(c._player.shootor);
 		Play.Wait(1.1f);
 		Play.Tap("Arcade", "GameOver");

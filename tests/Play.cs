@@ -34,10 +34,10 @@ static class Play
 
 	/// <summary>
 	/// Starts a single mode as the menus do: a stage through its detail panel (one energy), a mission
-	/// through the missions panel, free play through the single-player panel; then waits out loading
-	/// and the countdown.
+	/// (its number, looked up once the new run has its data) through the missions panel, free play
+	/// through the single-player panel; then waits out loading and the countdown.
 	/// </summary>
-	public static SingleModelController Single(SingleType type, LevelProfile level = null, TaskProfile task = null, System.Action prepare = null)
+	public static SingleModelController Single(SingleType type, LevelProfile level = null, int task = 0, System.Action prepare = null)
 	{
 		Menu();
 		if (prepare != null) prepare();
@@ -47,10 +47,10 @@ static class Play
 			detail.Init(level);
 			detail.Play();
 		}
-		else if (task != null)
+		else if (task != 0)
 		{
 			Tap("MenuManager", "OpenPanel", "Missions");
-			Get<TaskPanel>("Missions").GoTask(task);
+			Get<TaskPanel>("Missions").GoTask(Task.all[task]);
 		}
 		else
 		{

@@ -12,7 +12,7 @@ public class SingleModeTests
 	public void ArcadeInFreePlayEndsWhenTheBallsRunOutPaysItsRewardAndKeepsTheRecord()
 	{
 		// a mission and a stage left from before are cleared
-		SingleModelController c = Play.Single(SingleType.ARCADE, null, null, () =>
+		SingleModelController c = Play.Single(SingleType.ARCADE, null, 0, () =>
 		{
 			GameManager.share.currentTask = Task.all[1];
 			GameManager.share.currentLevel = Level.all[1];
@@ -106,7 +106,7 @@ public class SingleModeTests
 	[Fact]
 	public void ChallengeTargetsGrowPastTheTableAndProgressIsSavedOnlyEveryFifthLevel()
 	{
-		ChallengeController c = (ChallengeController)Play.Single(SingleType.CHALLENGE, null, null,
+		ChallengeController c = (ChallengeController)Play.Single(SingleType.CHALLENGE, null, 0,
 			() => GlobalData.share.SaveChallengeProgress(new ChallengeProgress { level = 3, score = 20 }));
 		Assert.Equal(6, c.GetTarget(1));
 		Assert.Equal(30, c.GetTarget(9));
