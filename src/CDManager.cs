@@ -34,7 +34,7 @@ public class CDManager : MonoBehaviour {
         // The wall-clock start is saved under _name so that LocalCD can restore the cooldown after
         // a restart. Time.time starts again with each launch.
         System.DateTime now = System.DateTime.Now;
-        string str = now.ToString();
+        string str = now.ToString(System.Globalization.CultureInfo.InvariantCulture);
         PlayerPrefs.SetString(_name, str);
     }
 
@@ -75,7 +75,7 @@ public class CDManager : MonoBehaviour {
             _isInCD = false;
             return;
         }
-        System.DateTime startTime = System.Convert.ToDateTime(startTimeString);
+        System.DateTime startTime = System.Convert.ToDateTime(startTimeString, System.Globalization.CultureInfo.InvariantCulture);
         System.TimeSpan vSpan = NowTime - startTime;
         float passTime = (float)vSpan.TotalSeconds;
 

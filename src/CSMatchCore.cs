@@ -64,6 +64,9 @@ public class CSMatchCore : MonoBehaviour
 		get { return _isChallengeSuccess; }
 	}
 
+	// The END prize has been paid, so showing the bracket again pays nothing.
+	public bool PrizePaid { get; set; }
+
 	// 获得玩家
 	public PlayerInfo Player {
 		get { return _player; }

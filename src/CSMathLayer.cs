@@ -66,15 +66,18 @@ public class CSMathLayer : MonoBehaviour
                         Debug.Log("夺取总冠军");
                         dialog.SetText("Congratulations! You won the tourament!");
                         // The winner gets the prize and the runner-up gets the entry fee back,
-                        // both looked up by sceneID - 1.
-                        GlobalData.share.AddUserMoney(MoneyType.Coin, GlobalData.share.GetTouramentPrize(GameManager.share.sceneID - 1));
+                        // both looked up by sceneID - 1 and paid on the first showing only.
+                        if (!CSMatchCore.share.PrizePaid)
+                            GlobalData.share.AddUserMoney(MoneyType.Coin, GlobalData.share.GetTouramentPrize(GameManager.share.sceneID - 1));
                     }
                     else
                     {
                         Debug.Log("获取亚军");
                         dialog.SetText("Congratulations! You won the runner up!");
-                        GlobalData.share.AddUserMoney(MoneyType.Coin, GlobalData.share.GetTouramentEntryFee(GameManager.share.sceneID - 1));
+                        if (!CSMatchCore.share.PrizePaid)
+                            GlobalData.share.AddUserMoney(MoneyType.Coin, GlobalData.share.GetTouramentEntryFee(GameManager.share.sceneID - 1));
                     }
+                    CSMatchCore.share.PrizePaid = true;
                 }
                 else
                 {

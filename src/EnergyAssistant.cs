@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Energy regenerates one unit every cd seconds up to energyMax. The stored value is the time at
@@ -84,7 +85,8 @@ public class EnergyAssistant : MonoBehaviour {
         DateTime t2 = System.DateTime.Now;
         String nowStr = PlayerPrefs.GetString(key_energyCD, String.Empty);
         if (nowStr != String.Empty) {
-            t2 = Convert.ToDateTime(nowStr);
+            // An unreadable time reads as long past, so energy is full.
+            DateTime.TryParse(nowStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out t2);
         }
 
         // A positive result is the seconds still left until energy is full. With no stored time
@@ -113,11 +115,11 @@ public class EnergyAssistant : MonoBehaviour {
         // Time is stacked onto an end time that is still in the future; otherwise counting starts
         // from now.
         if (nowStr != String.Empty && IsInCD()) {
-            t1 = Convert.ToDateTime(nowStr);
+            t1 = Convert.ToDateTime(nowStr, CultureInfo.InvariantCulture);
         }
 
         t1 = t1.AddSeconds(-t * cd);
-        PlayerPrefs.SetString(key_energyCD, t1.ToString());
+        PlayerPrefs.SetString(key_energyCD, t1.ToString(CultureInfo.InvariantCulture));
     }
 
     public string GetTimeStr() {

@@ -79,6 +79,8 @@ public class GameBMGController : MonoBehaviour
     //-------------------------
     private void SmoothVolume(float to)
     {
+        // A fade still running is dropped, so only the newest target is faded to.
+        StopAllCoroutines();
         StartCoroutine(VolumeTimer(to));
     }
 

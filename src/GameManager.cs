@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class GameManager : MonoBehaviour {
     public static GameManager share = null;
@@ -31,7 +32,8 @@ public class GameManager : MonoBehaviour {
         String timeStr = PlayerPrefs.GetString("Video_Tomorrow", String.Empty);
         DateTime t1 = System.DateTime.Today;
         if (timeStr != String.Empty) {
-            t1 = Convert.ToDateTime(timeStr);
+            // An unreadable date reads as long past, so the counters reset.
+            DateTime.TryParse(timeStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out t1);
         }
 
         // 获取当前日期
@@ -45,7 +47,7 @@ public class GameManager : MonoBehaviour {
         if (totalSeconds >= 0) {
             PlayerPrefs.SetInt("CoinVideoTimes", 0);
             PlayerPrefs.SetInt("CashVideoTimes", 0);
-            PlayerPrefs.SetString("Video_Tomorrow", t2.AddDays(1).ToString());
+            PlayerPrefs.SetString("Video_Tomorrow", t2.AddDays(1).ToString(CultureInfo.InvariantCulture));
         }
     }
 }

@@ -70,8 +70,8 @@ public class HoopCore : MonoBehaviour
         _ballPercent = p2;
         _timePercent = p3;
         // Index 0-2 are the three score tiers, each taking a third of p1; 3 is ball, 4 is time.
-        // With integer division p1=10 gives 3,3,3, so one point of p1 is lost.
-        _probs = new int[5] { p1 / 3, p1 / 3, p1 / 3, p2, p3 };
+        // The last tier takes what integer division leaves, so p1=10 gives 3,3,4.
+        _probs = new int[5] { p1 / 3, p1 / 3, p1 - p1 / 3 * 2, p2, p3 };
     }
 
     public void SetPercent(int[] probs)

@@ -251,9 +251,11 @@ public class MultiModelController : GameController {
 			HoopCore hoop = HoopCore.share;
 			if (hoop.IsBonusShow) {
 				if (hoop.BonusType == HoopBonusType.SCORE) {
-					// A shown bonus of another type scores 0 for this hoop goal.
 					score = (2 + HoopCore.share.BonusValue) * player.ScoreFactor;
-				} 
+				} else {
+					// A shown bonus of another type leaves the hoop goal its plain 2.
+					score = 2 * player.ScoreFactor;
+				}
 				if (player == this._player) {
 						this._bonusGetTip.SetActive (true);
 				}

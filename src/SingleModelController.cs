@@ -807,7 +807,7 @@ public class SingleModelController : GameController {
             case LevelTargetType.FailedShots:
                 result = _player.Shots - _player.Goals;
                 if ((_player.Shots - _player.Goals) >= target) {
-                    LevelFinished();
+                    LevelFailed();
                 }
                 break;
             default:

@@ -88,7 +88,7 @@ public class LevelTests
 			"Bonus_Ball 1 B finished",
 			"Bonus 1 B finished",
 			"FailedShots 2 GF playing",
-			"FailedShots 2 FGF finished",
+			"FailedShots 2 FGF failed",
 		};
 		foreach (string row in cases)
 		{

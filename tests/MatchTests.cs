@@ -86,6 +86,11 @@ public class MatchTests
 		ShootBase.EventOnGoal(GoalType.HOOP, c._player.shootor);
 		Assert.Equal(2 + bonus, c._player.Score);
 		Assert.False(HoopCore.share.IsBonusShow);
+		// a bonus of another kind leaves the board goal its 2
+		HoopCore.share.SetPercent(new[] { 0, 0, 0, 100, 0 });
+		HoopCore.share.ShowBonus();
+		ShootBase.EventOnGoal(GoalType.HOOP, c._player.shootor);
+		Assert.Equal(4 + bonus, c._player.Score);
 		Play.NoErrors();
 	}
 
@@ -209,6 +214,10 @@ public class MatchTests
 			Assert.True(Play.Active("CSBracket"));
 			Assert.True(Play.Active("CSBracket/_returnButton"));
 			int coins = result == "won" ? 400 : result == "runner up" ? 100 : 0;
+			Assert.Equal(coins, Play.Coins);
+			// showing the bracket again pays nothing more
+			Play.Tap("MenuManager", "OpenPanel", "Missions");
+			Play.Tap("MenuManager", "OpenPanel", "Championship");
 			Assert.Equal(coins, Play.Coins);
 			string text = Play.Text("TextDialog(Clone)/_tipsText");
 			Assert.Contains(result == "won" ? "won the tourament" : result == "runner up" ? "runner up" : "You lose", text);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -24,17 +25,32 @@ public class MenuTests
 		Play.Boot(() =>
 		{
 			PlayerPrefs.SetInt("CoinVideoTimes", 3);
-			PlayerPrefs.SetString("Video_Tomorrow", DateTime.Today.AddDays(-1).ToString());
+			PlayerPrefs.SetString("Video_Tomorrow", DateTime.Today.AddDays(-1).ToString(CultureInfo.InvariantCulture));
 		});
 		Assert.Equal(0, PlayerPrefs.GetInt("CoinVideoTimes"));
-		Assert.Equal(DateTime.Today.AddDays(1), Convert.ToDateTime(PlayerPrefs.GetString("Video_Tomorrow")));
+		Assert.Equal(DateTime.Today.AddDays(1), Convert.ToDateTime(PlayerPrefs.GetString("Video_Tomorrow"), CultureInfo.InvariantCulture));
 
 		Play.Boot(() =>
 		{
 			PlayerPrefs.SetInt("CoinVideoTimes", 3);
-			PlayerPrefs.SetString("Video_Tomorrow", DateTime.Today.AddDays(1).ToString());
+			PlayerPrefs.SetString("Video_Tomorrow", DateTime.Today.AddDays(1).ToString(CultureInfo.InvariantCulture));
 		});
 		Assert.Equal(3, PlayerPrefs.GetInt("CoinVideoTimes"));
+
+		// the stored date is still read after the device language changes
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Play.Boot();
+		string tomorrow = PlayerPrefs.GetString("Video_Tomorrow");
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Play.Boot(() =>
+		{
+			PlayerPrefs.SetInt("CoinVideoTimes", 3);
+			PlayerPrefs.SetString("Video_Tomorrow", tomorrow);
+		});
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal(3, PlayerPrefs.GetInt("CoinVideoTimes"));
+		Play.NoErrors();
 	}
 
 	[Fact]
@@ -70,6 +86,23 @@ public class MenuTests
 		Play.Wait(300);
 		Play.Tap("RewardCenter", "CoinVideo");
 		Assert.Equal(300, Play.Coins);
+
+		// a cooldown started before the device language changed is kept over a restart
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Play.Menu();
+		Play.Tap("RewardCenter", "CoinVideo");
+		string start = PlayerPrefs.GetString("CoinCD");
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Play.Boot(() =>
+		{
+			PlayerPrefs.SetInt("New_Guide", 0);
+			PlayerPrefs.SetString("CoinCD", start);
+		});
+		Play.Tap("Start", "PlayBtnCallback");
+		Play.Wait(0.1f);
+		CultureInfo.CurrentCulture = culture;
+		Assert.StartsWith("04:", Play.Text("RewardCenter/CoinCDText"));
 		Play.NoErrors();
 	}
 
@@ -123,6 +156,13 @@ public class MenuTests
 		Assert.Equal(0f, GameSoundController.share.GetComponent<AudioSource>().volume);
 		GlobalData.share.SaveBMGPrefs(1);
 		Assert.True(GlobalData.share.IsBMGOn());
+
+		// a fade cut short by the next one ends at the newest level
+		GameBMGController.share.PlayInGame();
+		Play.Wait(0.3f);
+		GameBMGController.share.PlayOutGame();
+		Play.Wait(2);
+		Assert.Equal(1f, GameBMGController.share.GetComponent<AudioSource>().volume);
 	}
 
 	[Fact]

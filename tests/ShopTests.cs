@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -81,11 +82,11 @@ public class ShopTests
 		Assert.Equal("9/10", Play.Text("MoneyBar/_energyText"));
 		Assert.Matches("^0[56]:[0-5][0-9]$", Play.Text("MoneyBar/_energyCDText"));
 
-		PlayerPrefs.SetString("Energy_CDEnd", DateTime.Now.AddSeconds(400).ToString());
+		PlayerPrefs.SetString("Energy_CDEnd", DateTime.Now.AddSeconds(400).ToString(CultureInfo.InvariantCulture));
 		Play.Wait(0.1f);
 		Assert.Equal(8, energy.EnergyCount);
 		Assert.Matches("^06:(39|40)$", energy.GetTimeStr());
-		PlayerPrefs.SetString("Energy_CDEnd", DateTime.Now.AddSeconds(-5).ToString());
+		PlayerPrefs.SetString("Energy_CDEnd", DateTime.Now.AddSeconds(-5).ToString(CultureInfo.InvariantCulture));
 		Play.Wait(0.1f);
 		Assert.Equal(10, energy.EnergyCount);
 		Assert.False(Play.Active("MoneyBar/_energyCDText"));
@@ -93,5 +94,15 @@ public class ShopTests
 		energy.AddEnergy(-25);
 		Assert.Equal(0, energy.EnergyCount);
 		Assert.True(energy.GetTimeSpanTotalSeconds() > 24 * 360);
+
+		// an end time stored before the device language changed is still read
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		energy.AddEnergy(-1);
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Play.Wait(0.1f);
+		Assert.True(energy.GetTimeSpanTotalSeconds() > 25 * 360);
+		CultureInfo.CurrentCulture = culture;
+		Play.NoErrors();
 	}
 }
