@@ -38,17 +38,17 @@ public class MenuTests
 		Assert.Equal(3, PlayerPrefs.GetInt("CoinVideoTimes"));
 
 		// the stored date is still read after the device language changes
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		Play.Boot();
-		string tomorrow = PlayerPrefs.GetString("Video_Tomorrow");
-		CultureInfo.CurrentCulture = new CultureInfo("en-US");
-		Play.Boot(() =>
+		string tomorrow = null;
+		Play.InCulture("de-DE", () =>
+		{
+			Play.Boot();
+			tomorrow = PlayerPrefs.GetString("Video_Tomorrow");
+		});
+		Play.InCulture("en-US", () => Play.Boot(() =>
 		{
 			PlayerPrefs.SetInt("CoinVideoTimes", 3);
 			PlayerPrefs.SetString("Video_Tomorrow", tomorrow);
-		});
-		CultureInfo.CurrentCulture = culture;
+		}));
 		Assert.Equal(3, PlayerPrefs.GetInt("CoinVideoTimes"));
 		Play.NoErrors();
 	}
@@ -88,20 +88,23 @@ public class MenuTests
 		Assert.Equal(300, Play.Coins);
 
 		// a cooldown started before the device language changed is kept over a restart
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		Play.Menu();
-		Play.Tap("RewardCenter", "CoinVideo");
-		string start = PlayerPrefs.GetString("CoinCD");
-		CultureInfo.CurrentCulture = new CultureInfo("en-US");
-		Play.Boot(() =>
+		string start = null;
+		Play.InCulture("de-DE", () =>
 		{
-			PlayerPrefs.SetInt("New_Guide", 0);
-			PlayerPrefs.SetString("CoinCD", start);
+			Play.Menu();
+			Play.Tap("RewardCenter", "CoinVideo");
+			start = PlayerPrefs.GetString("CoinCD");
 		});
-		Play.Tap("Start", "PlayBtnCallback");
-		Play.Wait(0.1f);
-		CultureInfo.CurrentCulture = culture;
+		Play.InCulture("en-US", () =>
+		{
+			Play.Boot(() =>
+			{
+				PlayerPrefs.SetInt("New_Guide", 0);
+				PlayerPrefs.SetString("CoinCD", start);
+			});
+			Play.Tap("Start", "PlayBtnCallback");
+			Play.Wait(0.1f);
+		});
 		Assert.StartsWith("04:", Play.Text("RewardCenter/CoinCDText"));
 		Play.NoErrors();
 	}

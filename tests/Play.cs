@@ -1,4 +1,5 @@
 // Test helpers: start the game with the host's own builders and drive it as a player does.
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +63,15 @@ static class Play
 	}
 
 	public static void Wait(float seconds) { EngineHost.RunSeconds(seconds); }
+
+	/// <summary>Runs the steps under a device language, then puts back the one before.</summary>
+	public static void InCulture(string name, System.Action steps)
+	{
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(name);
+		try { steps(); }
+		finally { CultureInfo.CurrentCulture = before; }
+	}
 
 	public static void Tap(string name, string method = null, string arg = null) { Host.Tap(name, method, arg); }
 

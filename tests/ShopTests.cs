@@ -96,13 +96,12 @@ public class ShopTests
 		Assert.True(energy.GetTimeSpanTotalSeconds() > 24 * 360);
 
 		// an end time stored before the device language changed is still read
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		energy.AddEnergy(-1);
-		CultureInfo.CurrentCulture = new CultureInfo("en-US");
-		Play.Wait(0.1f);
-		Assert.True(energy.GetTimeSpanTotalSeconds() > 25 * 360);
-		CultureInfo.CurrentCulture = culture;
+		Play.InCulture("de-DE", () => energy.AddEnergy(-1));
+		Play.InCulture("en-US", () =>
+		{
+			Play.Wait(0.1f);
+			Assert.True(energy.GetTimeSpanTotalSeconds() > 25 * 360);
+		});
 		Play.NoErrors();
 	}
 }
