@@ -44,10 +44,10 @@ public class BallStore : MonoBehaviour {
         item.transform.localScale = Vector3.one;
         item.transform.localPosition = Vector3.zero;
         _itemList.Add(item);
-        var pi = item.GetComponent<BallItem>();
-        pi.InitItem(pf);
-        pi.AddBuyListener(BuyCallBack);
-        pi.AddUseListener(UseCallBack);
+        var ballItem = item.GetComponent<BallItem>();
+        ballItem.InitItem(pf);
+        ballItem.AddBuyListener(BuyCallBack);
+        ballItem.AddUseListener(UseCallBack);
     }
 
     // 更新列表
@@ -192,11 +192,11 @@ public class BallStore : MonoBehaviour {
         _animIcon.transform.localScale = Vector3.one;
         _animIcon.gameObject.SetActive(true);
 
-        var t1 = _animIcon.transform.DOMove(_animEnd.position, 1);
-        var t2 = _animIcon.transform.DOScale(0.6f, 1);
+        var moveTween = _animIcon.transform.DOMove(_animEnd.position, 1);
+        var scaleTween = _animIcon.transform.DOScale(0.6f, 1);
 
         var seq = DOTween.Sequence();
-        seq.Join(t1).Join(t2);
+        seq.Join(moveTween).Join(scaleTween);
         seq.SetEase(Ease.InCubic);
 
         seq.OnComplete(() =>

@@ -68,7 +68,7 @@ public class CDManager : MonoBehaviour {
 
     void LocalCD()
     {
-        System.DateTime NowTime = System.DateTime.Now;
+        System.DateTime now = System.DateTime.Now;
         string startTimeString = PlayerPrefs.GetString(_name, string.Empty);
         if (startTimeString == string.Empty)
         {
@@ -76,8 +76,8 @@ public class CDManager : MonoBehaviour {
             return;
         }
         System.DateTime startTime = System.Convert.ToDateTime(startTimeString, System.Globalization.CultureInfo.InvariantCulture);
-        System.TimeSpan vSpan = NowTime - startTime;
-        float passTime = (float)vSpan.TotalSeconds;
+        System.TimeSpan span = now - startTime;
+        float passTime = (float)span.TotalSeconds;
 
         if (passTime >= _CD)
         {

@@ -55,7 +55,7 @@ public class CSGameOverLayer : MonoBehaviour
         }
         _resultTag.SetNativeSize();
 
-        int pw = 0, cw = 0;
+        int playerWins = 0, competitorWins = 0;
 		// Always reads three sets, so _scoreSets, _scoreBars and both _cupImage arrays need at
 		// least three entries.
 		for (int index = 0; index < 3; index++ ) 
@@ -70,20 +70,20 @@ public class CSGameOverLayer : MonoBehaviour
             {
                 _player._cupImage[index].sprite = _cupSprite;
                 _scoreBars[index].competitorScoreText.color = new Color32(255, 255, 255, 255);
-                pw++;
+                playerWins++;
             }
             else if (playerScore < competitorScore)
             {
                 _competitor._cupImage[index].sprite = _cupSprite;
                 _scoreBars[index].playerScoreText.color = new Color32(255, 255, 255, 255);
-                cw++;
+                competitorWins++;
             }
         }
 
-        // pw and cw are 0..3, so _scoreSprites needs four entries. For example, sets won 2-1 show
-        // sprites 2 and 1.
-        _playerWin.sprite = _scoreSprites[pw];
-        _competitorWin.sprite = _scoreSprites[cw];
+        // playerWins and competitorWins are 0..3, so _scoreSprites needs four entries. For example,
+        // sets won 2-1 show sprites 2 and 1.
+        _playerWin.sprite = _scoreSprites[playerWins];
+        _competitorWin.sprite = _scoreSprites[competitorWins];
         _playerWin.SetNativeSize();
         _competitorWin.SetNativeSize();
 
@@ -92,13 +92,13 @@ public class CSGameOverLayer : MonoBehaviour
         // by comparing score1 with score2.
         if (myGroup.player1 == CSMatchCore.share.Player)
         {
-            myGroup.score1 = pw;
-            myGroup.score2 = cw;
+            myGroup.score1 = playerWins;
+            myGroup.score2 = competitorWins;
         }
         else
         {
-            myGroup.score1 = cw;
-            myGroup.score2 = pw;
+            myGroup.score1 = competitorWins;
+            myGroup.score2 = playerWins;
         }
 
         StartCoroutine(ReturnMenu());

@@ -77,12 +77,12 @@ public class CSMatchCore : MonoBehaviour
 		// Null at NONE or END, or when the player is in no group of the current round.
 		get {
 			CSMatchGroup group = MyselfGroup();
-			PlayerInfo com = null;
+			PlayerInfo competitor = null;
 			if (group != null) {
-				if (group.player1 != Player) com = group.player1;
-				else com = group.player2;
+				if (group.player1 != Player) competitor = group.player1;
+				else competitor = group.player2;
 			}
-			return com;
+			return competitor;
 		}
 	}
 
@@ -143,18 +143,18 @@ public class CSMatchCore : MonoBehaviour
 			_players.Add (player);
 		}
 		// do insert
-		int num = 0;
+		int placed = 0;
 		// Random picks of a player who is already placed are retried without counting, so the
 		// pairs follow the random draw order. Eight players give four groups.
-		while (num < _players.Count) {
+		while (placed < _players.Count) {
 			int index = UnityEngine.Random.Range (0,_players.Count);
-			PlayerInfo p1 = _players[index];
-            if (IsPlayerInGroup(p1, _quarterfinalGroups))
+			PlayerInfo drawn = _players[index];
+            if (IsPlayerInGroup(drawn, _quarterfinalGroups))
             {
 				continue;
 			}
-			AddPlayerToGroup (p1, _quarterfinalGroups);
-			num ++;
+			AddPlayerToGroup (drawn, _quarterfinalGroups);
+			placed ++;
         }
 		// CSMatchStart waits on this flag before showing the bracket.
 		_matchSuccess = true;
@@ -167,15 +167,15 @@ public class CSMatchCore : MonoBehaviour
 	void DoSemifinalGroup(){
 		_status = CSStatus.SEMIFINAL;
 		foreach (CSMatchGroup g in _quarterfinalGroups) {
-			PlayerInfo p = null;
+			PlayerInfo winner = null;
 			// A tie goes to player2. Simulated matches always end 2-x, so only an unplayed group
 			// can tie.
 			if (g.score1 > g.score2) {
-				p = g.player1;
+				winner = g.player1;
 			} else {
-				p = g.player2;
+				winner = g.player2;
 			}
-			AddPlayerToGroup (p, _semifinalGroups);
+			AddPlayerToGroup (winner, _semifinalGroups);
 		}
 		// Promoted only when the local player won the previous round.
 		_isPromoted = IsPlayerInGroup (Player, _semifinalGroups);
@@ -188,19 +188,19 @@ public class CSMatchCore : MonoBehaviour
 	void DoFinalGroup() {
         _status = CSStatus.FINAL;
         foreach (CSMatchGroup g in _semifinalGroups) {
-			PlayerInfo p = null;
+			PlayerInfo winner = null;
 			if (g.score1 > g.score2) {
-				p = g.player1;
+				winner = g.player1;
 			} else {
-				p = g.player2;
+				winner = g.player2;
 			}
-			AddPlayerToGroup (p, _finalGroups);
+			AddPlayerToGroup (winner, _finalGroups);
 		}
 		_isPromoted = IsPlayerInGroup (Player, _finalGroups);
     }
 
 	/// <summary>
-	/// Result result.
+	/// Judges the final and ends the tournament.
 	/// </summary>
 	void GameEnd(){
 		CSMatchGroup group = MyselfGroup ();

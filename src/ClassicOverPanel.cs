@@ -80,12 +80,12 @@ public class ClassicOverPanel : MonoBehaviour
 		var sceneId = GameManager.share.sceneID;
 		// The select screen passes indices 0-4 to GetClassicPrize, so the one-based sceneID is
 		// shifted down by one.
-		var pve = GlobalData.share.GetClassicPrize(sceneId - 1);
+		var prize = GlobalData.share.GetClassicPrize(sceneId - 1);
 		
 
 		PlayerFee = 0;
 		CompetitorFee = 0;
-		PrizeCount = pve;
+		PrizeCount = prize;
 
 		if (gameController.IsPlayerWin)
 		{
@@ -132,7 +132,7 @@ public class ClassicOverPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// With pve = 1000, perPrize = 22: after 45 ticks the fee is 990 and the pool 10. On tick 46
+	/// With prize = 1000, perPrize = 22: after 45 ticks the fee is 990 and the pool 10. On tick 46
 	/// the fee clamps to 1000 and the pool to 0. That takes about 2.3 s after the 1 s delay.
 	/// </summary>
 	IEnumerator RefreshPlayerGold()
@@ -143,12 +143,12 @@ public class ClassicOverPanel : MonoBehaviour
 		_player._goldEffect.Play();
 
 		var sceneId = GameManager.share.sceneID;
-		var pve = GlobalData.share.GetClassicPrize(sceneId - 1);
-		var perPrize = pve / 44;
+		var prize = GlobalData.share.GetClassicPrize(sceneId - 1);
+		var perPrize = prize / 44;
 
-		while (PlayerFee != pve || PrizeCount != 0)
+		while (PlayerFee != prize || PrizeCount != 0)
 		{
-			PlayerFee = Mathf.Clamp(PlayerFee + perPrize, 0, pve);
+			PlayerFee = Mathf.Clamp(PlayerFee + perPrize, 0, prize);
 			PrizeCount -= perPrize;
 			yield return new WaitForSeconds(0.05f);
 		}
@@ -167,12 +167,12 @@ public class ClassicOverPanel : MonoBehaviour
 		_competitor._goldEffect.Play();
 
 		var sceneId = GameManager.share.sceneID;
-		var pve = GlobalData.share.GetClassicPrize(sceneId - 1);
-		var perPrize = pve / 44;
+		var prize = GlobalData.share.GetClassicPrize(sceneId - 1);
+		var perPrize = prize / 44;
 
-		while (CompetitorFee != pve || PrizeCount != 0)
+		while (CompetitorFee != prize || PrizeCount != 0)
 		{
-			CompetitorFee = Mathf.Clamp(CompetitorFee + perPrize, 0, pve);
+			CompetitorFee = Mathf.Clamp(CompetitorFee + perPrize, 0, prize);
 			PrizeCount -= perPrize;
 			yield return new WaitForSeconds(0.05f);
 		}

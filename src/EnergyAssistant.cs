@@ -62,7 +62,7 @@ public class EnergyAssistant : MonoBehaviour {
 
     /// <summary>
     /// A negative num spends energy. AddCD moves the full-time later by -num * cd, because it
-    /// subtracts t * cd.
+    /// subtracts energy * cd.
     /// </summary>
     public void AddEnergy(int num) {
         EnergyCount += num;
@@ -80,18 +80,18 @@ public class EnergyAssistant : MonoBehaviour {
     }
 
     public int GetTimeSpanTotalSeconds() {
-        DateTime t1 = System.DateTime.Now;
+        DateTime now = System.DateTime.Now;
         // 获取字符串, 转为日期
-        DateTime t2 = System.DateTime.Now;
-        String nowStr = PlayerPrefs.GetString(key_energyCD, String.Empty);
-        if (nowStr != String.Empty) {
+        DateTime fullTime = System.DateTime.Now;
+        String fullTimeStr = PlayerPrefs.GetString(key_energyCD, String.Empty);
+        if (fullTimeStr != String.Empty) {
             // An unreadable time reads as long past, so energy is full.
-            DateTime.TryParse(nowStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out t2);
+            DateTime.TryParse(fullTimeStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out fullTime);
         }
 
         // A positive result is the seconds still left until energy is full. With no stored time
         // the result is 0.
-        TimeSpan span = t2 - t1;
+        TimeSpan span = fullTime - now;
         int totalSeconds = (int)span.TotalSeconds;
         return totalSeconds;
     }
@@ -108,18 +108,18 @@ public class EnergyAssistant : MonoBehaviour {
         return false;
     }
 
-    public void AddCD(int t) {
-        DateTime t1 = System.DateTime.Now;
+    public void AddCD(int energy) {
+        DateTime fullTime = System.DateTime.Now;
         // 获取字符串, 转为日期
-        String nowStr = PlayerPrefs.GetString(key_energyCD, String.Empty);
+        String fullTimeStr = PlayerPrefs.GetString(key_energyCD, String.Empty);
         // Time is stacked onto an end time that is still in the future; otherwise counting starts
         // from now.
-        if (nowStr != String.Empty && IsInCD()) {
-            t1 = Convert.ToDateTime(nowStr, CultureInfo.InvariantCulture);
+        if (fullTimeStr != String.Empty && IsInCD()) {
+            fullTime = Convert.ToDateTime(fullTimeStr, CultureInfo.InvariantCulture);
         }
 
-        t1 = t1.AddSeconds(-t * cd);
-        PlayerPrefs.SetString(key_energyCD, t1.ToString(CultureInfo.InvariantCulture));
+        fullTime = fullTime.AddSeconds(-energy * cd);
+        PlayerPrefs.SetString(key_energyCD, fullTime.ToString(CultureInfo.InvariantCulture));
     }
 
     public string GetTimeStr() {

@@ -11,12 +11,12 @@ public class FreeThrowController : SingleModelController {
         GameController.share = this;
     }
 
-    void OnEnabel() {
-        OnEnable();
+    void OnEnable() {
+        base.OnEnable();
     }
 
-    void OnDisabale() {
-        OnDisable();
+    void OnDisable() {
+        base.OnDisable();
     }
 
     // Use this for initialization

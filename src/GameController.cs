@@ -10,9 +10,9 @@ public class ScoreSet{
 	public int _playerScore;
 	public int _competitorScore;
 
-	public ScoreSet(int s1,int s2){
-		_playerScore = s1;
-		_competitorScore = s2;
+	public ScoreSet(int playerScore,int competitorScore){
+		_playerScore = playerScore;
+		_competitorScore = competitorScore;
 	}
 }
 

@@ -30,24 +30,24 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     private void ResetVideoTimes() {
         String timeStr = PlayerPrefs.GetString("Video_Tomorrow", String.Empty);
-        DateTime t1 = System.DateTime.Today;
+        DateTime resetDate = System.DateTime.Today;
         if (timeStr != String.Empty) {
             // An unreadable date reads as long past, so the counters reset.
-            DateTime.TryParse(timeStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out t1);
+            DateTime.TryParse(timeStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out resetDate);
         }
 
         // 获取当前日期
-        DateTime t2 = System.DateTime.Today;
+        DateTime today = System.DateTime.Today;
 
         // 时间差
-        TimeSpan span = t2 - t1;
+        TimeSpan span = today - resetDate;
 
         int totalSeconds = (int)span.TotalSeconds;
 
         if (totalSeconds >= 0) {
             PlayerPrefs.SetInt("CoinVideoTimes", 0);
             PlayerPrefs.SetInt("CashVideoTimes", 0);
-            PlayerPrefs.SetString("Video_Tomorrow", t2.AddDays(1).ToString(CultureInfo.InvariantCulture));
+            PlayerPrefs.SetString("Video_Tomorrow", today.AddDays(1).ToString(CultureInfo.InvariantCulture));
         }
     }
 }

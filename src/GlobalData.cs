@@ -292,15 +292,15 @@ public class GlobalData : MonoBehaviour
     {
         // val may be negative to spend money. The sum is stored as given, so callers check the
         // balance first.
-        int temp = this.GetUserMoney(type);
+        int money = this.GetUserMoney(type);
 
         switch (type)
         {
             case MoneyType.Cash:
-                PlayerPrefs.SetInt("Cash_Count", (temp + val));
+                PlayerPrefs.SetInt("Cash_Count", (money + val));
                 break;
             case MoneyType.Coin:
-                PlayerPrefs.SetInt("Coin_Count", (temp + val));
+                PlayerPrefs.SetInt("Coin_Count", (money + val));
                 break;
         }
     }

@@ -15,7 +15,7 @@ public class HoopCore : MonoBehaviour
     private int _value;
     private bool _isShowing;
     [HideInInspector]
-    public int _scorePercent; // probility
+    public int _scorePercent; // probability
     [HideInInspector]
     public int _ballPercent;
     [HideInInspector]
@@ -100,9 +100,9 @@ public class HoopCore : MonoBehaviour
             sum += _probs[i];
             // Slot i owns the range (sum before it, sum including it]. For weights
             // {20,20,20,30,10}, r=45 falls in (40,60] and picks slot 2.
-            bool flag = r > (sum - _probs[i]) && r <= sum;
+            bool inSlot = r > (sum - _probs[i]) && r <= sum;
 
-            if (i == 0 && flag)
+            if (i == 0 && inSlot)
             {
                 _bonusType = HoopBonusType.SCORE;
                 intensityIndex = 0;
@@ -110,7 +110,7 @@ public class HoopCore : MonoBehaviour
                 _bonusImage.sprite = _bonusSprites[i];
             }
 
-            if(i == 1 && flag)
+            if(i == 1 && inSlot)
             {
                 _bonusType = HoopBonusType.SCORE;
                 intensityIndex = 1;
@@ -118,7 +118,7 @@ public class HoopCore : MonoBehaviour
                 _bonusImage.sprite = _bonusSprites[i];
             }
 
-            if(i == 2 && flag)
+            if(i == 2 && inSlot)
             {
                 _bonusType = HoopBonusType.SCORE;
                 intensityIndex = 2;
@@ -126,7 +126,7 @@ public class HoopCore : MonoBehaviour
                 _bonusImage.sprite = _bonusSprites[i];
             }
 
-            if(i == 3 && flag)
+            if(i == 3 && inSlot)
             {
                 _bonusType = HoopBonusType.BALL;
                 intensityIndex = 1;
@@ -134,7 +134,7 @@ public class HoopCore : MonoBehaviour
                 _bonusImage.sprite = _bonusSprites[i];
             }
 
-            if(i == 4 && flag)
+            if(i == 4 && inSlot)
             {
                 _bonusType = HoopBonusType.TIME;
                 intensityIndex = 0;
@@ -143,20 +143,20 @@ public class HoopCore : MonoBehaviour
             }
         }
 
-        Color edgeCorlor = _edgeColors[intensityIndex];
-        edgeCorlor.a = 0;
+        Color edgeColor = _edgeColors[intensityIndex];
+        edgeColor.a = 0;
         Color bonusColor = _bonusImage.color;
         bonusColor.a = 0;
-        _hoopEdge.color = edgeCorlor;
+        _hoopEdge.color = edgeColor;
         _bonusImage.color = bonusColor;
         _hoopEdge.DOFade(1, 0.2f).SetAutoKill(true);
         _bonusImage.DOFade(1, 0.2f).SetAutoKill(true);
 
         // The alpha is reset after the fade starts so hit particles use the opaque tint of the
         // same intensity color.
-        edgeCorlor.a = 1;
+        edgeColor.a = 1;
         ParticleSystem.MainModule main = _hitEffect.main;
-        main.startColor = edgeCorlor;
+        main.startColor = edgeColor;
     }
 
     IEnumerator TimeToHide(int t)

@@ -44,8 +44,8 @@ public class LevelProfile
         }
         get
         {
-            string temp = PlayerPrefs.GetString("Level_" + this.id.ToString(), "false");
-            return bool.Parse(temp);
+            string finished = PlayerPrefs.GetString("Level_" + this.id.ToString(), "false");
+            return bool.Parse(finished);
         }
     }
 
@@ -59,8 +59,8 @@ public class LevelProfile
         }
         get
         {
-            string temp = PlayerPrefs.GetString("Level_GetBonus_" + this.id.ToString(), "false");
-            return bool.Parse(temp);
+            string getBonus = PlayerPrefs.GetString("Level_GetBonus_" + this.id.ToString(), "false");
+            return bool.Parse(getBonus);
         }
     }
 

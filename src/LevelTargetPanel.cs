@@ -22,8 +22,8 @@ public class LevelTargetPanel : MonoBehaviour
     /// <summary>
     /// Needs InitWithLevel first, since it reads _pf.target. Only the progress number is coloured.
     /// </summary>
-    public void RefreshTarget(int t)
+    public void RefreshTarget(int progress)
     {
-        levelTargetText.text = "<color=#fadd07>" + t.ToString() + "</color>/" + _pf.target;
+        levelTargetText.text = "<color=#fadd07>" + progress.ToString() + "</color>/" + _pf.target;
     }
 }

@@ -259,11 +259,11 @@ public class MainCameraCore : MonoBehaviour
     {
         _reset = false;
 
-        Vector3 t1 = _ball.localPosition;
+        Vector3 ballPos = _ball.localPosition;
         // Only the ball's depth is kept; x and y are zeroed before adding _deltaPos.
-        Vector3 t2 = new Vector3(0, 0, t1.z);
-        Vector3 t3 = t2 + _deltaPos;
-        Vector3 result = _ball.transform.parent.TransformPoint(t3);
+        Vector3 depthPos = new Vector3(0, 0, ballPos.z);
+        Vector3 localPos = depthPos + _deltaPos;
+        Vector3 result = _ball.transform.parent.TransformPoint(localPos);
         OnCameraPosChange(result);
         MainCameraCore.share.reset();
     }

@@ -10,12 +10,12 @@ public class NotMissController : SingleModelController {
         GameController.share = this;
     }
 
-    void OnEnabel() {
-        OnEnable();
+    void OnEnable() {
+        base.OnEnable();
     }
 
-    void OnDisabale() {
-        OnDisable();
+    void OnDisable() {
+        base.OnDisable();
     }
 
     // Use this for initialization

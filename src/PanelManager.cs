@@ -101,7 +101,7 @@ public class PanelManager : MonoBehaviour
 		{
 			anim.SetBool(m_OpenParameterId, false);
 		}
-		StartCoroutine(DisablePanelDeleyed(anim));
+		StartCoroutine(DisablePanelDelayed(anim));
 
 		// Clears the record whichever sub panel was passed in.
 		m_SubOpen = null;
@@ -153,7 +153,7 @@ public class PanelManager : MonoBehaviour
 		}
 
 		SetSelected(m_PreviouslySelected);
-		StartCoroutine(DisablePanelDeleyed(m_Open));
+		StartCoroutine(DisablePanelDelayed(m_Open));
 
 		m_Open = null;
 	}
@@ -177,7 +177,7 @@ public class PanelManager : MonoBehaviour
 	/// meanwhile, it stops and leaves the panel active. Without a controller it deactivates at
 	/// once.
 	/// </summary>
-	IEnumerator DisablePanelDeleyed(Animator anim)
+	IEnumerator DisablePanelDelayed(Animator anim)
 	{
 		var closedStateReached = false;
 		var wantToClose = true;

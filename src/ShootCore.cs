@@ -67,8 +67,8 @@ public class ShootCore : MonoBehaviour
 
 	protected RaycastHit _hit;
 
-	private float _ballPostitionZ = -22;
-	private float _ballPostitionX;
+	private float _ballPositionZ = -22;
+	private float _ballPositionX;
 
 	public void enableTouch()
 	{
@@ -90,24 +90,24 @@ public class ShootCore : MonoBehaviour
 
 	public float BallPositionZ { 
 		get {
-			return this._ballPostitionZ; 
+			return this._ballPositionZ; 
 		
 		}
 		set
 		{
-			this._ballPostitionZ = value;
+			this._ballPositionZ = value;
 
 		}
 	}
 
 	public float BallPositionX { 
 		get {
-			return this._ballPostitionX; 
+			return this._ballPositionX; 
 
 		}
 		set
 		{
-			this._ballPostitionX = value;
+			this._ballPositionX = value;
 
 		}
 	}
@@ -232,10 +232,10 @@ public class ShootCore : MonoBehaviour
 
 						// Sideways speed is z·tan(angle). At 45° it equals _zVelocity, and it
 						// grows without bound as the angle nears ±90°.
-						float _defaultXVauvekelocity = _zVelocity * Mathf.Tan(angle * Mathf.Deg2Rad);
+						float xVelocity = _zVelocity * Mathf.Tan(angle * Mathf.Deg2Rad);
 
 						// velocity is transformed from local coordinates
-						this._ball.velocity =  this._ballParent.TransformDirection(new Vector3(_defaultXVauvekelocity, _yVelocity, _zVelocity));
+						this._ball.velocity =  this._ballParent.TransformDirection(new Vector3(xVelocity, _yVelocity, _zVelocity));
 						this._ball.angularVelocity = new Vector3(_yVelocity,0,0);
 					}
 				}

@@ -210,7 +210,7 @@ public class ShootTest : ShootBase
 		// negative x.
 		float angle = this._currentBall.transform.localEulerAngles.y + angleOffset;
 
-		float _defaultXVauvekelocity = _zVelocity * Mathf.Tan(angle * Mathf.Deg2Rad);
+		float xVelocity = _zVelocity * Mathf.Tan(angle * Mathf.Deg2Rad);
 
 		// calculate the vertical velocity for a valid trajectory of the ball
 
@@ -220,7 +220,7 @@ public class ShootTest : ShootBase
 		float yVelocity = (height - 0.5f * Physics.gravity.y * _flyTime * _flyTime) / _flyTime;
 
 		_ballRigidbody.isKinematic = false;
-		_ballRigidbody.velocity = this.transform.TransformDirection(new Vector3(_defaultXVauvekelocity, yVelocity, _zVelocity));
+		_ballRigidbody.velocity = this.transform.TransformDirection(new Vector3(xVelocity, yVelocity, _zVelocity));
 		_ballRigidbody.angularVelocity = _currentBall.transform.TransformDirection(new Vector3(_yVelocity, 0, 0));
 
 		MainCameraCore.share.LookAtBall();
@@ -355,8 +355,8 @@ public class ShootTest : ShootBase
 
 		comb++;
 		// Cheer level is capped at 3, while comb itself keeps counting.
-		int _comb = Mathf.Clamp(comb, 0, 3);
-		GameSoundController.share.PlayCheers(_comb);
+		int cheerLevel = Mathf.Clamp(comb, 0, 3);
+		GameSoundController.share.PlayCheers(cheerLevel);
 
 		if (type == GoalType.CLEAR)
 			MainCameraCore.share.Shake();

@@ -93,17 +93,17 @@ public class ShopPanel : MonoBehaviour
     {
         GameSoundController.share.PlayGetCoins();
         if (type == MoneyType.Cash){
-            StartCoroutine(RecharSuccess(_cashPrefab));
+            StartCoroutine(RechargeSuccess(_cashPrefab));
         }
         else{
-            StartCoroutine(RecharSuccess(_coinPrefab));
+            StartCoroutine(RechargeSuccess(_coinPrefab));
         }
     }
 
     /// <summary>
     /// 充值成功
     /// </summary>
-    System.Collections.IEnumerator RecharSuccess(GameObject prefab)
+    System.Collections.IEnumerator RechargeSuccess(GameObject prefab)
     {
         // One image is spawned per frame, so the shower is spread over about 50 frames.
         int awardImgCount = 50;     //图片数量

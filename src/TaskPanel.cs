@@ -68,18 +68,18 @@ public class TaskPanel : MonoBehaviour {
         if (Task.all.Count > 0)
         {
             // Task.all is read at indices 1 to Task.all.Count, in pages of _itemMax. With 14 tasks
-            // the pages are 1-6, 7-12 and 13-14, where tmpEnd 19 is clamped to 15. Only the
+            // the pages are 1-6, 7-12 and 13-14, where pageEnd 19 is clamped to 15. Only the
             // unclaimed tasks of the first page that has any are shown.
             int page = 1;
             bool loop = true;
             while (loop)
             {
-                int tmpStart = 1 + this._itemMax * (page - 1);
-                tmpStart = Mathf.Clamp(tmpStart, 1, Task.all.Count);
-                int tmpEnd = tmpStart + this._itemMax;
-                tmpEnd = Mathf.Clamp(tmpEnd, 1, Task.all.Count + 1);
+                int pageStart = 1 + this._itemMax * (page - 1);
+                pageStart = Mathf.Clamp(pageStart, 1, Task.all.Count);
+                int pageEnd = pageStart + this._itemMax;
+                pageEnd = Mathf.Clamp(pageEnd, 1, Task.all.Count + 1);
 
-                for (int i = tmpStart; i < tmpEnd; i++)
+                for (int i = pageStart; i < pageEnd; i++)
                 {
                     if (!Task.all[i].GetBonus)
                     {
@@ -102,7 +102,7 @@ public class TaskPanel : MonoBehaviour {
                     }
                 }
                 // The last page has been read, so the loop stops even if every task was claimed.
-                if (tmpEnd >= Task.all.Count + 1)
+                if (pageEnd >= Task.all.Count + 1)
                 {
                     loop = false;
                 }

@@ -75,51 +75,51 @@ public class TaskProfile
 	{
 		string des = string.Empty;
 
-		string c = " <color=#c3ff55>" + target.ToString() + "</color> ";
+		string targetDesc = " <color=#c3ff55>" + target.ToString() + "</color> ";
 		// Target types not listed add no text, and SingleType.NONE adds no mode suffix.
 		switch (targetType)
 		{
 		case TaskTargetType.ScoreAtLeast:
-			des += "Score at least" + c + "points";
+			des += "Score at least" + targetDesc + "points";
 			break;
 		case TaskTargetType.ScoreExactly:
-			des += "Exactly score" + c + "points";
+			des += "Exactly score" + targetDesc + "points";
 			break;
 		case TaskTargetType.Bonus:
-			des += "Get any bonus" + c + "times";
+			des += "Get any bonus" + targetDesc + "times";
 			break;
 		case TaskTargetType.Bonus_2P:
-			des += "Collect +2P bonus" + c + "times";
+			des += "Collect +2P bonus" + targetDesc + "times";
 			break;
 		case TaskTargetType.Bonus_4P:
-			des += "Collect +4P bonus" + c + "times";
+			des += "Collect +4P bonus" + targetDesc + "times";
 			break;
 		case TaskTargetType.Bonus_6P:
-			des += "Collect +6P bonus" + c + "times";
+			des += "Collect +6P bonus" + targetDesc + "times";
 			break;
 		case TaskTargetType.Bonus_Ball:
-			des += "Collect ball bonus" + c + "times";
+			des += "Collect ball bonus" + targetDesc + "times";
 			break;
 		case TaskTargetType.Bonus_Time:
-			des += "Collect time bonus" + c + "times";
+			des += "Collect time bonus" + targetDesc + "times";
 			break;
 		case TaskTargetType.GoalsAtLeast:
-			des += "Goals at least" + c + "times";
+			des += "Goals at least" + targetDesc + "times";
 			break;
 		case TaskTargetType.ClearGoalsAtLeast:
-			des += "Clear goals at least" + c + "times";
+			des += "Clear goals at least" + targetDesc + "times";
 			break;
 		case TaskTargetType.HoopGoals:
-			des += "Hit hoop & goals" + c + "times";
+			des += "Hit hoop & goals" + targetDesc + "times";
 			break;
 		case TaskTargetType.MaxCombos:
-			des += "Goals more than" + c + "combos";
+			des += "Goals more than" + targetDesc + "combos";
 			break;
 		case TaskTargetType.ClearCombos:
-			des += "Clear goals more than" + c + "combos";
+			des += "Clear goals more than" + targetDesc + "combos";
 			break;
 		case TaskTargetType.FailedShots:
-			des += "Failed shoot not more than" + c + "times";
+			des += "Failed shoot not more than" + targetDesc + "times";
 			break;
 		}
 		
