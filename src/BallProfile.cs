@@ -18,9 +18,7 @@ public class BallProfile
     /// </summary>
     public BallProfile GetClone()
     {
-        BallProfile profile = new BallProfile();
-        profile = (BallProfile)this.MemberwiseClone();
-        return profile;
+        return (BallProfile)this.MemberwiseClone();
     }
 
     /// <summary>

@@ -16,9 +16,7 @@ public class EnergyProfile {
     /// </summary>
     public EnergyProfile GetClone()
     {
-        EnergyProfile profile = new EnergyProfile();
-        profile = (EnergyProfile)this.MemberwiseClone();
-        return profile;
+        return (EnergyProfile)this.MemberwiseClone();
     }
 
 }

@@ -58,7 +58,7 @@ public class GlobalData : MonoBehaviour
         {
             // Stored as 1 or 0 because PlayerPrefs has no bool.
             int rate = PlayerPrefs.GetInt("isRate", 0);
-            return rate > 0 ? true : false;
+            return rate > 0;
         }
         set
         {
@@ -120,7 +120,6 @@ public class GlobalData : MonoBehaviour
 
     public int GetSingleRecord(SingleType type)
     {
-        int rtn = 0;
         string name = string.Empty;
         switch (type)
         {
@@ -144,8 +143,7 @@ public class GlobalData : MonoBehaviour
                 break;
         }
 
-        rtn = PlayerPrefs.GetInt(name, 0);
-        return rtn;
+        return PlayerPrefs.GetInt(name, 0);
     }
 
     public void SingleRecordFlush(SingleType type, int record)

@@ -24,10 +24,8 @@ public class LevelProfile
 
     public LevelProfile GetClone()
     {
-        LevelProfile profile = new LevelProfile();
-        // The clone is shallow, so it shares the bonusProb array with the original. The object
-        // created on the line above is discarded.
-        profile = (LevelProfile)this.MemberwiseClone();
+        // The clone is shallow, so it shares the bonusProb array with the original.
+        LevelProfile profile = (LevelProfile)this.MemberwiseClone();
 
         // A levelId of -1 marks the profile as a copy.
         profile.levelId = -1;

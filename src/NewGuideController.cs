@@ -355,10 +355,6 @@ public class NewGuideController : GameController {
 
                     if (hoopCore.BonusType == HoopBonusType.SCORE) {
                         score = (2 + HoopCore.share.BonusValue) * _player.ScoreFactor;
-
-                        int score_factor = HoopCore.share.BonusValue / 2 - 1;
-                        score_factor = Mathf.Clamp(score_factor, 0, 2);
-
                     }
                     else if (hoopCore.BonusType == HoopBonusType.BALL) {
                         score = 2 * _player.ScoreFactor;

@@ -16,9 +16,7 @@ public class PurchaseProfile {
     /// </summary>
     public PurchaseProfile GetClone()
     {
-        PurchaseProfile profile = new PurchaseProfile();
-        profile = (PurchaseProfile)this.MemberwiseClone();
-        return profile;
+        return (PurchaseProfile)this.MemberwiseClone();
     }
 
 }

@@ -280,7 +280,7 @@ public class ShootBase : MonoBehaviour
 
     protected void addBall()
     {
-        GameObject ball = Instantiate(_ballPrefab) as GameObject;
+        GameObject ball = Instantiate(_ballPrefab);
         ball.SetActive(false);
         ball.transform.parent = transform;
         _balls.Add(ball);

@@ -221,8 +221,6 @@ public class ShootCore : MonoBehaviour
 
 						target.y = 0;
 
-						target -= Vector3.zero;
-
 						Vector3 dir = target;
 						dir.Normalize();
 						// This is the angle from local +z. A straight-ahead dir of (0,0,1) gives

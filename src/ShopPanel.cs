@@ -113,7 +113,7 @@ public class ShopPanel : MonoBehaviour
         float posY = Screen.height / 2;
         for (int i = 0; i < awardImgCount; i++)
         {
-            GameObject imgAward = GameObject.Instantiate(prefab) as GameObject;
+            GameObject imgAward = GameObject.Instantiate(prefab);
             imgAward.transform.SetParent(transform, false);
             float initPosX = Random.Range(-posXRange, posXRange);
             imgAward.transform.localPosition = new Vector3(initPosX, posY, 0);

@@ -344,7 +344,7 @@ public class SingleModelController : GameController {
     /// </summary>
     public void Retry(int i) {
         GameSoundController.share.PlayJump(0);
-        GameObject levelPanelInstance = Instantiate(_levelStartPanelPrefab) as GameObject;
+        GameObject levelPanelInstance = Instantiate(_levelStartPanelPrefab);
         levelPanelInstance.transform.SetParent(_canvas);
         levelPanelInstance.transform.SetAsLastSibling();
 

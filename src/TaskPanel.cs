@@ -86,7 +86,7 @@ public class TaskPanel : MonoBehaviour {
                         // Finding an unclaimed task on this page ends the paging once the page has
                         // been added.
                         loop = false;
-                        GameObject itemObj = (GameObject)Instantiate(this._taskItemPrefab);
+                        GameObject itemObj = Instantiate(this._taskItemPrefab);
                         itemObj.transform.SetParent(this._scroll.content);
                         itemObj.transform.localScale = Vector3.one;
                         itemObj.transform.localPosition = Vector3.zero;

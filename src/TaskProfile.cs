@@ -20,8 +20,7 @@ public class TaskProfile
 	/// </summary>
 	public TaskProfile GetClone()
 	{
-		TaskProfile profile = new TaskProfile();
-		profile = (TaskProfile)this.MemberwiseClone();
+		TaskProfile profile = (TaskProfile)this.MemberwiseClone();
 		profile.taskID = -1;
 
 		return profile;
