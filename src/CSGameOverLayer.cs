@@ -69,13 +69,13 @@ public class CSGameOverLayer : MonoBehaviour
             if (playerScore > competitorScore)
             {
                 _player._cupImage[index].sprite = _cupSprite;
-                _scoreBars[index].competitorScoreText.color = new Color32(255, 255, 255, 255);
+                _scoreBars[index].competitorScoreText.color = Color.white;
                 playerWins++;
             }
             else if (playerScore < competitorScore)
             {
                 _competitor._cupImage[index].sprite = _cupSprite;
-                _scoreBars[index].playerScoreText.color = new Color32(255, 255, 255, 255);
+                _scoreBars[index].playerScoreText.color = Color.white;
                 competitorWins++;
             }
         }

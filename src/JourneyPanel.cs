@@ -11,7 +11,7 @@ public class JourneyPanel : MonoBehaviour
 	public Transform _content;
 	public GameObject _detailPanelPrefab;
 
-	private const int LevelsPerPage = 29;
+	public const int LevelsPerPage = 29;
 
 	void Awake()
 	{

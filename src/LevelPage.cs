@@ -22,7 +22,7 @@ public class LevelPage : MonoBehaviour
         for (var i = 0; i < count; i++)
         {
             // Stage ids count from 1 in steps of 29 per page: page 2, i = 0 gives 30.
-            int levelId = (_pageId - 1) * 29 + i + 1;
+            int levelId = (_pageId - 1) * JourneyPanel.LevelsPerPage + i + 1;
             _buttons[i].gameObject.SetActive(true);
             _buttons[i].SetLevel(levelId);
             _buttons[i].AddClickListener(JourneyPanel.share.LevelClickCallback);

@@ -16,7 +16,7 @@ public class NetCore : MonoBehaviour
     public void addBallCollider2Net(SphereCollider collider)
     {
         // When all ten slots are full, the new collider is silently not added to the net.
-        for(int i = 0; i < 10; ++i)
+        for(int i = 0; i < _colPair.Length; ++i)
         {
             if(_colPair[i].first == null)
             {
